@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DestruirEnAwake : MonoBehaviour
+{	
+	void Awake()
+    {	
+		gameObject.SetActive (false);
+        Object.Destroy (gameObject);		
+	}
+}
