@@ -111,7 +111,7 @@ public class ControlPetardosGratis : MonoBehaviour
 			{
 				// se esta desbloqueando la generacion de petardos gratis，inmediato
 				
-				horaInicioPetardosGratis = System.DateTime.Now.AddSeconds (-(petardosAcumulados +  progresoProximoPetardo) * segundosGenetarPetardo);
+				horaInicioPetardosGratis = System.DateTime.Now.AddSeconds (-(petardosAcumulados +  System.Math.Max(progresoProximoPetardo, 0f)) * segundosGenetarPetardo);
 				
 				PlayerPrefs.SetString(prefPlayerStr_horaInicioPetardosGratis, horaInicioPetardosGratis.ToString());
 				

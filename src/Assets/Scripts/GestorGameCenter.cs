@@ -57,6 +57,8 @@ public class GestorGameCenter : MonoBehaviour {
 		if (objs.Length > 1) {
 			Debug.Log ("..$$.. se destruye el GestorGameCenter incluido en el escenario para facilitar las pruebas ya que habia uno activo");
 			Destroy (this.gameObject);
+		} else {
+			DontDestroyOnLoad (this.gameObject);
 		}
 	}
 

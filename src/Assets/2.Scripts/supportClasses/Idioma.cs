@@ -16,7 +16,7 @@ public partial class Idioma : MonoBehaviour
 		{
 			idiomaActual = "ChineseSimplified";
 		}
-		if (idiomaActual == "Spanish" && (PreciseLocale.GetLanguageID().ToLower() == "es_419" || PreciseLocale.GetLanguageID().ToLower() == "es-419"))
+		if (idiomaActual == "Spanish" && (PreciseLocale.GetLanguageID()?.ToLower() == "es_419" || PreciseLocale.GetLanguageID()?.ToLower() == "es-419"))
 		{
 			idiomaActual = "EspañolAmericaLatina";
 		}

@@ -39,6 +39,15 @@ public class GestorPartida : MonoBehaviour {
 
     public static int tipoJuegoSel = 0;
 
+    // Valores de tipoJuegoSel (los demas nombres del tipo de juego apuntan a estos)
+    public const int LVL_TIPO_HISTORIA = 0;
+    public const int LVL_TIPO_PINYATA = 1;
+
+    public static class TipoJuego {
+        public const int PersonalizadoHistoria = LVL_TIPO_HISTORIA;
+        public const int Pinyata = LVL_TIPO_PINYATA;
+    }
+
     // ---- DATOS DE NIVELES ---- 
     private static int numEscenarios = 5;
 
@@ -181,6 +190,7 @@ public class GestorPartida : MonoBehaviour {
 			// solo tiene que existir uno, el primero que se ha creado, destruir este)
 			Destroy (gameObject);
 		} else {
+			DontDestroyOnLoad (gameObject);
 Application.targetFrameRate = 60;
 			if(prefijoAnalytics!=string.Empty) {
 				Debug.LogWarning("********************************************************************");

@@ -1,0 +1,83 @@
+// DOTween's shortcut methods on Unity objects (DOMove, DOScale, DORotate, DOKill...), built on DOTween.To.
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+
+    public static class ShortcutExtensions
+    {
+        static T On<T>(T tween, object target) where T : Tween { tween.target = target; return tween; }
+
+        static Tweener Vector(Component target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 end, float duration)
+        {
+            return On(DOTween.To(getter, setter, end, duration), target);
+        }
+
+        static Tweener Axis(Component target, DOGetter<float> getter, DOSetter<float> setter, float end, float duration)
+        {
+            return On(DOTween.To(getter, setter, end, duration), target);
+        }
+
+        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
+        {
+            return Vector(t, () => t.position, v => t.position = v, endValue, duration);
+        }
+
+        public static Tweener DOMoveY(this Transform t, float endValue, float duration)
+        {
+            return Axis(t, () => t.position.y, y => t.position = new Vector3(t.position.x, y, t.position.z), endValue, duration);
+        }
+
+        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
+        {
+            return Axis(t, () => t.localPosition.x, x => t.localPosition = new Vector3(x, t.localPosition.y, t.localPosition.z), endValue, duration);
+        }
+
+        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
+        {
+            return Axis(t, () => t.localPosition.y, y => t.localPosition = new Vector3(t.localPosition.x, y, t.localPosition.z), endValue, duration);
+        }
+
+        public static Tweener DOScale(this Transform t, float endValue, float duration)
+        {
+            return t.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
+        {
+            return Vector(t, () => t.localScale, v => t.localScale = v, endValue, duration);
+        }
+
+        public static Tweener DOScaleY(this Transform t, float endValue, float duration)
+        {
+            return Axis(t, () => t.localScale.y, y => t.localScale = new Vector3(t.localScale.x, y, t.localScale.z), endValue, duration);
+        }
+
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        {
+            return t.DOLocalRotate(endValue, duration, mode);
+        }
+
+        // euler angles are tweened; Fast turns the short way round, the Add modes turn by the given angles
+        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        {
+            Vector3 from = t.localEulerAngles;
+            if (mode == RotateMode.Fast) endValue = new Vector3(Near(from.x, endValue.x), Near(from.y, endValue.y), Near(from.z, endValue.z));
+            Tweener tween = Vector(t, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, duration);
+            return mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd ? tween.SetRelative() : tween;
+        }
+
+        static float Near(float from, float to)
+        {
+            float d = (to - from) % 360f;
+            if (d > 180f) d -= 360f;
+            if (d < -180f) d += 360f;
+            return from + d;
+        }
+
+        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+
+        public static int DOComplete(this Component target) { return DOTween.Kill(target, true); }
+    }
+}

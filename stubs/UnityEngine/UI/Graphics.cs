@@ -1,0 +1,13 @@
+// Stand-in for Unity UI's graphics: components that hold what the scripts set (nothing is drawn).
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+}
