@@ -9,6 +9,36 @@ namespace DG.Tweening
     {
         static T On<T>(T tween, object target) where T : Tween { tween.target = target; return tween; }
 
+        static Tweener Fade(Object target, DOGetter<float> getter, DOSetter<float> setter, float end, float duration)
+        {
+            return On(DOTween.To(getter, setter, end, duration), target);
+        }
+
+        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
+        {
+            return Fade(target, () => target.alpha, a => target.alpha = a, endValue, duration);
+        }
+
+        public static Tweener DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration)
+        {
+            return Fade(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
+        }
+
+        public static Tweener DOFade(this Material target, float endValue, float duration)
+        {
+            return Fade(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
+        }
+
+        public static Tweener DOFade(this AudioSource target, float endValue, float duration)
+        {
+            return Fade(target, () => target.volume, v => target.volume = v, endValue, duration);
+        }
+
+        public static Tweener DOIntensity(this Light target, float endValue, float duration)
+        {
+            return Fade(target, () => target.intensity, i => target.intensity = i, endValue, duration);
+        }
+
         static Tweener Vector(Component target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 end, float duration)
         {
             return On(DOTween.To(getter, setter, end, duration), target);
@@ -29,12 +59,12 @@ namespace DG.Tweening
             return Axis(t, () => t.position.y, y => t.position = new Vector3(t.position.x, y, t.position.z), endValue, duration);
         }
 
-        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
+        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false)
         {
             return Axis(t, () => t.localPosition.x, x => t.localPosition = new Vector3(x, t.localPosition.y, t.localPosition.z), endValue, duration);
         }
 
-        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
+        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
         {
             return Axis(t, () => t.localPosition.y, y => t.localPosition = new Vector3(t.localPosition.x, y, t.localPosition.z), endValue, duration);
         }
@@ -76,8 +106,17 @@ namespace DG.Tweening
             return from + d;
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static int DOKill(this Object target, bool complete = false) { return DOTween.Kill(target, complete); }
 
-        public static int DOComplete(this Component target) { return DOTween.Kill(target, true); }
+        public static int DOComplete(this Object target, bool withCallbacks = false) { return DOTween.Kill(target, true); }
+
+        // the path starts where the object is and runs through the waypoints (Catmull-Rom or straight lines)
+        public static PathTweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType = PathType.Linear,
+            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        {
+            var tween = new PathTweener(t, path, duration, pathType == PathType.CatmullRom);
+            DOTween.active.Add(tween);
+            return On(tween, t);
+        }
     }
 }

@@ -8,9 +8,9 @@ namespace UnityEngine.Analytics
 
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
         {
-            Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value)) + "}");
+            Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", (eventData ?? new Dictionary<string, object>()).Select(p => p.Key + "=" + p.Value)) + "}");
             return AnalyticsResult.Ok;
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for Unity UI's graphics: components that hold what the scripts set (nothing is drawn).
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
+    public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
     }
