@@ -128,7 +128,7 @@ namespace UnityEngine
         {
             if (c.destroyed || !c.gameObject.activeInHierarchy) return;
             if (!c.awoken) { c.awoken = true; Send(c, "Awake", null); }
-            if (c is Behaviour b && b.enabled && !c.onEnableCalled && !c.destroyed)
+            if (c is Behaviour b && b.enabled && !c.onEnableCalled && !c.destroyed && c.gameObject.activeInHierarchy)
             {
                 c.onEnableCalled = true;
                 Send(c, "OnEnable", null);
