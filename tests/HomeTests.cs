@@ -80,7 +80,6 @@ public class HomeTests
         EngineLoop.Run(1f);
         Assert.False(ui.panelOpcionesConfiguracion.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-        Idioma.ForzarSystemLanguageActual("English");
     }
 
     [Fact]

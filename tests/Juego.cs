@@ -38,6 +38,7 @@ static class Juego
         EngineLoop.Reset();
         foreach (var campo in inicio)
             campo.Key.SetValue(null, campo.Value is Array a ? a.Clone() : campo.Value is IList l ? Activator.CreateInstance(l.GetType(), l) : campo.Value);
+        Application.systemLanguage = SystemLanguage.English;
         Application.persistentDataPath = carpetaDatos ?? Path.Combine(Path.GetTempPath(), "petardo-tests", Guid.NewGuid().ToString());
         Log.Clear();
         return Application.persistentDataPath;

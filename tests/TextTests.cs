@@ -9,19 +9,22 @@ using Xunit;
 public class TextTests
 {
     [Fact]
-    public void TheStartPicksTheDeviceLanguageAndAChosenLanguageStaysForTheNextStart()
+    public void TheHomeSpeaksTheDeviceLanguageAndAChosenLanguageStaysForTheNextStart()
     {
         string datos = Juego.NuevoProceso();
         Application.systemLanguage = SystemLanguage.Spanish;
-        Assert.Equal("Jugar", Idioma.Texto("Home-TextoBotonPlay"));
+        Juego.Arrancar();
+        ControlPanelesUI_Intro ui = Escena.Home();
+        EngineLoop.Step();
+        Assert.Equal("Jugar", ui.textoBotonPlay.text);
 
-        Idioma.ForzarSystemLanguageActual("English");
-        Assert.Equal("Play", Idioma.Texto("Home-TextoBotonPlay"));
+        ui.ForzarIdiomaEnglish();
+        Assert.Equal("Play", ui.textoBotonPlay.text);
         EngineLoop.Quit();
 
         Juego.NuevoProceso(datos);
+        Application.systemLanguage = SystemLanguage.Spanish;
         Assert.Equal("Play", Idioma.Texto("Home-TextoBotonPlay"));
-        Application.systemLanguage = SystemLanguage.English;
     }
 
     [Fact]
@@ -30,7 +33,6 @@ public class TextTests
         Juego.NuevoProceso();
         Application.systemLanguage = SystemLanguage.Chinese;
         Assert.Equal("Play", Idioma.Texto("Home-TextoBotonPlay"));
-        Application.systemLanguage = SystemLanguage.English;
     }
 
     [Fact]
