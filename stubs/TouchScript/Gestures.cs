@@ -79,22 +79,25 @@ namespace TouchScript.Gestures
     public class TransformGesture : Gesture
     {
         public Vector3 DeltaPosition { get; private set; }
+        bool dragging;
 
         public event EventHandler<EventArgs> Transformed;
         public event EventHandler<EventArgs> TransformCompleted;
 
-        // one step of a drag: the finger is now at the given point, having moved by delta (world units)
+        // one step of a drag: the finger is now at the given point (a drag starts where it is first seen)
         public void Drag(Vector2 normalizedPosition, Vector3 delta)
         {
             if (!isActiveAndEnabled) return;
-            PreviousNormalizedScreenPosition = NormalizedScreenPosition;
+            PreviousNormalizedScreenPosition = dragging ? NormalizedScreenPosition : normalizedPosition;
             NormalizedScreenPosition = normalizedPosition;
             DeltaPosition = delta;
+            dragging = true;
             Transformed?.Invoke(this, EventArgs.Empty);
         }
 
         public void EndDrag()
         {
+            dragging = false;
             if (isActiveAndEnabled) TransformCompleted?.Invoke(this, EventArgs.Empty);
         }
     }

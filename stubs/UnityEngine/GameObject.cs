@@ -58,12 +58,23 @@ namespace UnityEngine
             if (before && !after) EngineLoop.Deactivate(this);
         }
 
+        // UI objects have a RectTransform in place of the Transform, as in Unity
+        internal void UseRectTransform()
+        {
+            if (components[0] is RectTransform) return;
+            var rt = new RectTransform { gameObjectValue = this };
+            rt.TakeOver((Transform)components[0]);
+            components[0] = rt;
+        }
+
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
         {
+            if (typeof(RectTransform).IsAssignableFrom(type) || typeof(UI.Graphic).IsAssignableFrom(type)) UseRectTransform();
+            if (type == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(type);
             c.gameObjectValue = this;
             components.Add(c);

@@ -108,6 +108,11 @@ namespace UnityEngine
             var copy = new GameObject(source.name, false) { tag = source.tag, layer = source.layer };
             copy.activeSelfValue = source.activeSelf;
             map[source] = copy;
+            if (source.transform is RectTransform rect)
+            {
+                copy.UseRectTransform();
+                ((RectTransform)copy.transform).CopyRectFrom(rect);
+            }
             map[source.transform] = copy.transform;
             copy.transform.CopyLocalFrom(source.transform);
             foreach (Component c in source.components)

@@ -122,6 +122,16 @@ namespace UnityEngine
 
         public void LookAt(Transform target) { LookAt(target.position); }
 
+        internal void TakeOver(Transform old)
+        {
+            parentValue = old.parentValue;
+            if (parentValue != null) parentValue.children[parentValue.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (Transform c in children) c.parentValue = this;
+            CopyLocalFrom(old);
+            old.destroyed = true;
+        }
+
         internal void CopyLocalFrom(Transform other)
         {
             localPosition = other.localPosition;

@@ -99,5 +99,13 @@ namespace UnityEngine
         public Vector2 sizeDelta;
         public Vector2 anchorMin, anchorMax;
         public Rect rect { get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); } }
+
+        internal void CopyRectFrom(RectTransform other)
+        {
+            anchoredPosition = other.anchoredPosition;
+            sizeDelta = other.sizeDelta;
+            anchorMin = other.anchorMin;
+            anchorMax = other.anchorMax;
+        }
     }
 }

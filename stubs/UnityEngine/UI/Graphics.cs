@@ -4,6 +4,8 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
+
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
     public class Text : Graphic
