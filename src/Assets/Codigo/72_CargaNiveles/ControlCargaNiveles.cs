@@ -306,7 +306,7 @@ public class ControlCargaNiveles : MonoBehaviour
 
             if (!evitarResetTextoDebug)
             {
-                GameObject.Find("/Menu/PanelesUI/CanvasUIAux/PanelDebug").GetComponent<ControlPanelDebug>().ResetTextoDebug();
+                GameObject.Find("/Menu/PanelesUI/CanvasUIAux").transform.Find("PanelDebug").GetComponent<ControlPanelDebug>().ResetTextoDebug();
             }
             else
             {

@@ -43,7 +43,7 @@ public class RecogerFiltro : MonoBehaviour {
                 }
                 gameObject.transform.parent.gameObject.SetActive(false);
             } else {
-                GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().sumaEnegiaExtraAlNivel((float)tiempoExtraDelNivelParaCogerElFiltro);
+                GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().sumaEnegiaExtraAlNivel(tiempoExtraDelNivelParaCogerElFiltro);
             }
         } else
         {
