@@ -175,6 +175,12 @@ static class EscenaJuego
 
     public static ControlPanelesUI Paneles() { return GameObject.Find("/Menu/PanelesUI").GetComponent<ControlPanelesUI>(); }
 
+    // an object of the level is touched by the firecracker (the physics engine tells the object)
+    public static void TocadoPorPersonaje(GameObject objeto)
+    {
+        objeto.SendMessage("OnTriggerEnter", GameObject.Find("/Personaje").GetComponent<Collider>());
+    }
+
     // the firecracker touches a trigger of the level (as the physics engine would report it)
     public static void Tocar(string nombre, string mensaje = "OnTriggerEnter")
     {

@@ -50,7 +50,7 @@ public class ControlGestorColor : MonoBehaviour {
 
 	void Awake(){
 		shaderUnlitTexture_Normal = Shader.Find("Unlit/Texture");
-		shader2_Standard_Normal = Shader.Find("Unlit/Texture");
+		shader2_Standard_Normal = Shader.Find("Standard");
 	}
 
 	void Start () {
