@@ -188,4 +188,37 @@ public class FilterTests
         EngineLoop.Run(0.2f);
         Assert.False(panel.activeSelf);
     }
+
+    [Fact]
+    public void OnATabletTheFilterButtonsAndTheTutorialPanelShrinkAndMoveAndOnASmallPhoneTheyStay()
+    {
+        foreach (bool tableta in new[] { true, false })
+        {
+            Juego.NuevoProceso();
+            Screen.width = tableta ? 2048 : 640;
+            Screen.height = tableta ? 1536 : 1136;
+            Screen.dpi = tableta ? 264f : 326f;
+            GameObject raiz = Escena.Inactivo("/Filtros");
+            var adaptar = raiz.AddComponent<AdaptarFiltrosConBotonesSegunTipoDispositivo>();
+            adaptar.tranformDerechaOnOff = Escena.Crear("/Filtros/Derecha", typeof(BoxCollider)).transform;
+            adaptar.tranformArribaOnOff = Escena.Crear("/Filtros/Arriba", typeof(BoxCollider)).transform;
+            adaptar.tranformAbajoOnOff = Escena.Crear("/Filtros/Abajo", typeof(BoxCollider)).transform;
+            adaptar.boxColliderDerechaOnOff = adaptar.tranformDerechaOnOff.GetComponent<BoxCollider>();
+            adaptar.boxColliderArribaOnOff = adaptar.tranformArribaOnOff.GetComponent<BoxCollider>();
+            adaptar.boxColliderAbajoOnOff = adaptar.tranformAbajoOnOff.GetComponent<BoxCollider>();
+            GameObject panel = Escena.Inactivo("/Tutorial");
+            var tutorial = panel.AddComponent<AdaptarPosicionPanelTutorialFiltroColorSegunTipoDispositivo>();
+            tutorial.mindesplazamientoVerticalGrande4_3 = 10f;
+            tutorial.maxdesplazamientoVerticalGrande4_3 = 50f;
+            tutorial.rectTransformBotonContinuar = Escena.Con<RectTransform>("/Tutorial/Continuar");
+            raiz.SetActive(true);
+            panel.SetActive(true);
+
+            Assert.Equal(tableta ? 0.8f : 1f, raiz.transform.localScale.x, 3);
+            Assert.Equal(tableta ? -150f : 0f, adaptar.tranformDerechaOnOff.localPosition.y);
+            Assert.Equal(tableta ? 2.55f : 1f, adaptar.boxColliderAbajoOnOff.size.y, 3);
+            Assert.Equal(tableta ? 50f : 0f, panel.transform.localPosition.y, 2);
+            Assert.Equal(tableta ? 360f : 0f, tutorial.rectTransformBotonContinuar.sizeDelta.x);
+        }
+    }
 }

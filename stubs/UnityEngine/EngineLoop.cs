@@ -86,6 +86,7 @@ namespace UnityEngine
             timers.Clear();
             Time.Reset();
             Input.Reset();
+            Screen.Reset();
             PlayerPrefs.Reset();
             SceneManagement.SceneManager.Reset();
             Resetting?.Invoke();

@@ -220,5 +220,7 @@ namespace UnityEngine
         public static int width = 1920;
         public static int height = 1080;
         public static float dpi = 160f;
+
+        internal static void Reset() { width = 1920; height = 1080; dpi = 160f; }
     }
 }
