@@ -123,6 +123,7 @@ static class EscenaJuego
         cargador.AddComponent<InstanciarPrefabEscenario>();
         finPuzzle.controlCargaNiveles = cargador.AddComponent<ControlCargaNiveles>();
         diamante.prefabDiamanteExtra = PrefabDiamanteExtra();
+        PrefabsLlamaDiamante(llama, cargador.GetComponent<InstanciarPrefabEscenario>());
         llama.panelSecuenciaColores = Escena.Crear("/Menu/SecuenciaColores");
         llama.imageSecuenciaColor = Enumerable.Range(0, 6).Select(i => Escena.Con<Image>("/Menu/SecuenciaColores/Color" + i)).ToArray();
         cargador.SetActive(true);
@@ -136,6 +137,30 @@ static class EscenaJuego
         foreach (string t in textos) Escena.Con<Text>("/Menu/PanelesUI/" + nombre + "/" + t);
         panel.SetActive(false);
         return panel;
+    }
+
+    // the diamond flame's node, skins, trails, balls of each colour and the scenery pieces it spawns
+    static void PrefabsLlamaDiamante(ControlLlamaDiamante llama, InstanciarPrefabEscenario instanciar)
+    {
+        llama.prefabNodoLlamaDiamante = Prefab("NodoLlama", typeof(SphereCollider), typeof(RecogerLlamaDiamante)).transform;
+        foreach (var campo in typeof(ControlLlamaDiamante).GetFields().Where(f => f.Name.StartsWith("prefabSkin") || f.Name.StartsWith("prefabRastro")))
+            campo.SetValue(llama, Prefab(campo.Name).transform);
+        foreach (ControlBolaSecuenciaColor.ColorBola color in Enum.GetValues(typeof(ControlBolaSecuenciaColor.ColorBola)))
+        {
+            string ruta = "/Prefabs/Bola" + color;
+            GameObject bola = Prefab("Bola" + color);
+            var control = bola.AddComponent<ControlBolaSecuenciaColor>();
+            control.colorBola = color;
+            control.skinRecoger = Escena.Crear(ruta + "/SkinRecoger");
+            control.colliderRecoger = Escena.Con<SphereCollider>(ruta + "/SkinRecoger/Recoger");
+            control.skinExplotar = Escena.Crear(ruta + "/SkinExplotar");
+            control.colliderExplotar = Escena.Con<SphereCollider>(ruta + "/SkinExplotar/Explotar");
+            control.particulas = Escena.Crear(ruta + "/Particulas");
+            control.sombra = Escena.Crear(ruta + "/Sombra");
+            typeof(ControlLlamaDiamante).GetField("prefabBola" + color).SetValue(llama, bola.transform);
+        }
+        instanciar.prefabsEscenario = Enum.GetNames(typeof(InstanciarPrefabEscenario.TipoPrefabEscenario))
+            .Select(tipo => (tipo.Contains("_Filtro") ? FilterTests.PiezaFiltro("/Prefabs/" + tipo) : Prefab(tipo, typeof(BoxCollider))).transform).ToArray();
     }
 
     // the extra diamond of story mode, as its prefab holds it

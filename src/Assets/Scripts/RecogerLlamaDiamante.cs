@@ -42,7 +42,6 @@ public class RecogerLlamaDiamante : MonoBehaviour {
     }
 
     void ColocarNodo (ControlLlamaDiamante.NodoLlamaDiamante hijo) {
-        Transform nivel = GameObject.Find("/Nivel").transform;
         switch (hijo.tipoNodo) {
             case ControlLlamaDiamante.TipoNodo.BolaFiltroDerecha:
                 LanzarRastro(hijo, () => Colocar(controlLlamaDiamante.prefabBolaFiltroDerecha, hijo.posicion));
@@ -58,9 +57,9 @@ public class RecogerLlamaDiamante : MonoBehaviour {
                 break;
             case ControlLlamaDiamante.TipoNodo.DestruirEscenario:
                 LanzarRastro(hijo, () => {
-                    Transform objetoDestruir = nivel.Find(hijo.valorNodo_string);
+                    GameObject objetoDestruir = GameObject.Find(hijo.valorNodo_string);
                     if (objetoDestruir != null) {
-                        Destroy(objetoDestruir.gameObject);
+                        Destroy(objetoDestruir);
                     }
                 });
                 break;
