@@ -47,7 +47,7 @@ public class ColourBlindTests
         gestor.materialesConCambioDeColor = new[] { new ControlGestorColor.MaterialConCambioDeColor { material = MaterialCon("Standard", Color.white), colorNormal = Color.green, colorCB = Color.yellow } };
         gestor.materialesParaAutoBN = new[] { new ControlGestorColor.MaterialParaAutoBN { material = MaterialCon("Standard", Color.white), colorNormal = Color.red } };
         gestor.objetosDesactivarSiCB = new[] { Escena.Crear("/Nivel/Decorado") };
-        gestor.fondoSkybox = GameObject.Find("/PackCamara/FondoSkyBox");
+        gestor.fondoSkybox = Escena.Buscar("/PackCamara/FondoSkyBox");
         raiz.SetActive(true);
         return gestor;
     }
