@@ -24,6 +24,7 @@ static class EscenaJuego
         Escena.Crear("/Prefabs/Petardo/cuerpo", typeof(MeshRenderer)).GetComponent<Renderer>().sharedMaterials =
             new[] { new Material(Shader.Find("Standard")) { name = "a" }, new Material(Shader.Find("Standard")) { name = "b" } };
         Escena.Crear("/Prefabs/Petardo/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida", typeof(ParticleSystem));
+        Escena.Crear("/Prefabs/Petardo/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida/humo-mecha", typeof(ParticleSystem));
         Escena.Crear("/Prefabs/Petardo/Armature/espalda0/espalda1/cabeza/mecha1/humillo");
         Escena.Crear("/Prefabs/Petardo/Animacion", typeof(Animator));
         return petardo.transform;
@@ -90,7 +91,9 @@ static class EscenaJuego
         energia.estrellaMedallaBronce = Escena.Crear("/Menu/MenuEnergia/Indicador/EstrellaBronce");
         energia.textoTiempoMarcador = Escena.Con<Text>("/Menu/MenuEnergia/Indicador/Texto");
 
+        Escena.Crear("/Menu/MenuCamera", typeof(Camera));
         GameObject paneles = Escena.Crear("/Menu/PanelesUI", typeof(ControlPanelesUI), typeof(ControlFocoJuego));
+        Escena.Crear("/Menu/PanelesUI/CanvasUI-MarcadorTiempo/PanelSup/PanelIndicadorTiempo");
         var foco = paneles.GetComponent<ControlFocoJuego>();
         foreach (var f in typeof(ControlFocoJuego).GetFields().Where(f => f.FieldType == typeof(ControlFocoBoton[]))) f.SetValue(foco, new ControlFocoBoton[0]);
         var ui = paneles.GetComponent<ControlPanelesUI>();

@@ -108,7 +108,6 @@ public class FilterTests
     // a filter pickup in the level with the tutorial canvas it opens
     static RecogerFiltro Recogida(GameObject nivel)
     {
-        Escena.Crear("/Menu/MenuCamera", typeof(Camera));
         GameObject tutorial = Escena.Crear("/Nivel/Tutorial", typeof(Canvas));
         GameObject panel = Escena.Crear("/Nivel/Tutorial/MargenesSeguridad/PanelScalePanelTutorialFiltroColor/PanelTutorialFiltroColor", typeof(CanvasGroup));
         panel.SetActive(false);
