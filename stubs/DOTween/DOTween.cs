@@ -235,7 +235,6 @@ namespace DG.Tweening
 
         public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
 
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.AddCallback(s.duration, callback); return s; }
     }
 
     public static class TweenExtensions
@@ -245,8 +244,6 @@ namespace DG.Tweening
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
 
         public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops ? t.FullDuration : t.duration; }
-
-        public static bool IsPlaying(this Tween t) { return t.playing && !t.killed; }
 
         public static void Complete(this Tween t) { t.Kill(true); }
 

@@ -9,22 +9,15 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         public string playing { get; private set; }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
 
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-
         public void SetFloat(string name, float value) { parameters[name] = value; }
 
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
-
-        public void SetTrigger(string name) { parameters[name] = true; }
 
         public int GetLayerIndex(string layerName) { return 1; }
 

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         public bool isPlaying { get; private set; }
 
@@ -15,6 +14,5 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip clip) { }
     }
 }

@@ -134,8 +134,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { EngineLoop.AddTimer(this, methodName, time, -1f); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddTimer(this, methodName, time, repeatRate); }
-
         public void CancelInvoke() { EngineLoop.CancelTimers(this, null); }
 
         public void CancelInvoke(string methodName) { EngineLoop.CancelTimers(this, methodName); }
@@ -144,6 +142,5 @@ namespace UnityEngine
 
         public bool IsInvoking() { return EngineLoop.HasTimer(this, null); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 
-        public Vector3 lossyScale { get { return localScale; } }
-
         public Vector3 forward { get { return localRotation * Vector3.forward; } }
 
         public Vector3 right { get { return localRotation * Vector3.right; } }
@@ -82,25 +80,11 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n) { return Find(n); }
-
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (parentValue == null) return;
             parentValue.children.Remove(this);
-            parentValue.children.Insert(Mathf.Clamp(index, 0, parentValue.children.Count), this);
-        }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true;
-            return false;
+            parentValue.children.Add(this);
         }
 
         public void Translate(Vector3 translation) { position += translation; }

@@ -1,14 +1,8 @@
-// Stand-in for UnityEngine.EventSystems: the UI's current selection.
+// Stand-in for UnityEngine.EventSystems: the UI's event system with its drag threshold.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
-
         public int pixelDragThreshold = 10;
-
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
     }
 }

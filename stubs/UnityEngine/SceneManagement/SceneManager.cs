@@ -14,9 +14,6 @@ namespace UnityEngine.SceneManagement
         internal int handle;
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { int h = handle; return h != 0 && SceneManager.loaded.Any(s => s.handle == h); } }
-        public bool IsValid() { return handle != 0; }
-
         public GameObject[] GetRootGameObjects()
         {
             int h = handle;
@@ -57,8 +54,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
 
         public static Scene GetSceneByName(string name) { return loaded.LastOrDefault(s => s.name == name); }
-
-        public static bool SetActiveScene(Scene scene) { active = scene; return true; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -104,7 +99,6 @@ namespace UnityEngine.SceneManagement
                 foreach (GameObject g in EngineLoop.objects.ToArray())
                     if (g.transform.parent == null && g.sceneValue != dontDestroyOnLoadScene) EngineLoop.DestroyNow(g);
                 loaded.Clear();
-                Time.levelLoadTime = Time.time;
             }
             Scene scene = Create(name);
             if (mode == LoadSceneMode.Single) active = scene;

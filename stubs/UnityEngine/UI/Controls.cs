@@ -82,7 +82,6 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour
     {
-        public int sortingOrder;
         public Camera worldCamera;
     }
 
@@ -90,7 +89,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public class RectTransform : Transform
