@@ -136,9 +136,7 @@ public class EffectsTests
         EngineLoop.Run(2f);
         Transform mecha = aux.transform.Find("personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida");
         Assert.False(mecha.gameObject.activeSelf); // the player's fuse is not lit yet
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(1f);
-        Input.SetAxis("Horizontal", 0f);
+        EscenaJuego.Mover(1f);
         Assert.True(mecha.gameObject.activeSelf);
         EngineLoop.Run(3f);
         Assert.True(aux.gameObject.activeSelf); // no explosion until the player passes the tutorial's point

@@ -199,6 +199,14 @@ static class EscenaJuego
         alCargarNivel?.Invoke(nivel);
     }
 
+    // the player holds the stick to the right for a while
+    public static void Mover(float segundos)
+    {
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Run(segundos);
+        Input.SetAxis("Horizontal", 0f);
+    }
+
     public static ControlPersonaje Personaje() { return GameObject.Find("/Personaje").GetComponent<ControlPersonaje>(); }
 
     public static ControlPanelesUI Paneles() { return GameObject.Find("/Menu/PanelesUI").GetComponent<ControlPanelesUI>(); }

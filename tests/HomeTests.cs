@@ -16,6 +16,15 @@ public class HomeTests
         return ui;
     }
 
+    // the lives shop opened from the home, then one of its offers asked for
+    static void PedirEnLaTienda(ControlPanelesUI_Intro ui, System.Action oferta)
+    {
+        ui.BotonObtenerVidasHome();
+        EngineLoop.Run(1f);
+        oferta();
+        EngineLoop.Run(1f);
+    }
+
     static Text Texto(string ruta) { return Escena.Buscar(ruta).GetComponent<Text>(); }
 
     static int Vidas() { return GameObject.Find("/GestorPartida").GetComponent<GestorPartida>().VidasActuales(); }
@@ -86,10 +95,7 @@ public class HomeTests
     public void ARewardedVideoAsksFirstThenAddsTenLivesWhichThePanelCountsUp()
     {
         ControlPanelesUI_Intro ui = AbrirHome();
-        ui.BotonObtenerVidasHome();
-        EngineLoop.Run(1f);
-        ui.ObtenerMasPetardosPropaganda();
-        EngineLoop.Run(1f);
+        PedirEnLaTienda(ui, ui.ObtenerMasPetardosPropaganda);
         Assert.Equal("Watch a video to get 10 firecrackers?", Texto("/Canvas/PanelPregunta/Contenido/PanelCentral/TextoPregunta").text);
         ui.BotonCancelarPanelPregunta();
         EngineLoop.Run(1f);
@@ -146,10 +152,7 @@ public class HomeTests
     public void FiftyLivesForInterstitialsLockTheOtherOffersUntilSpent()
     {
         ControlPanelesUI_Intro ui = AbrirHome();
-        ui.BotonObtenerVidasHome();
-        EngineLoop.Run(1f);
-        ui.ObtenerMasPetardosIntersitialAds();
-        EngineLoop.Run(1f);
+        PedirEnLaTienda(ui, ui.ObtenerMasPetardosIntersitialAds);
         ui.BotonAceptarPanelPregunta();
         EngineLoop.Run(1f);
         Assert.Equal(60, Vidas());
@@ -163,10 +166,7 @@ public class HomeTests
     public void InfiniteLivesAreRefusedByTheUnpaidStoreAndRestoreFindsNothing()
     {
         ControlPanelesUI_Intro ui = AbrirHome();
-        ui.BotonObtenerVidasHome();
-        EngineLoop.Run(1f);
-        ui.ObtenerMasPetardosInfinitos();
-        EngineLoop.Run(1f);
+        PedirEnLaTienda(ui, ui.ObtenerMasPetardosInfinitos);
         Assert.Equal("Buy infinite firecrackers?", Texto("/Canvas/PanelPregunta/Contenido/PanelCentral/TextoPregunta").text);
         ui.BotonAceptarPanelPregunta();
         EngineLoop.Run(2f);
@@ -189,10 +189,7 @@ public class HomeTests
     {
         ControlPanelesUI_Intro ui = AbrirHome();
         NoodleIAPHandler.instance.Paid = true;
-        ui.BotonObtenerVidasHome();
-        EngineLoop.Run(1f);
-        ui.ObtenerMasPetardosInfinitos();
-        EngineLoop.Run(1f);
+        PedirEnLaTienda(ui, ui.ObtenerMasPetardosInfinitos);
         ui.BotonAceptarPanelPregunta();
         EngineLoop.Run(6f);
         Assert.True(GameObject.Find("/GestorPartida").GetComponent<GestorPartida>().HayVidasInfinitas());

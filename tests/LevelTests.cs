@@ -95,9 +95,7 @@ public class LevelTests
     public void TheFuseBurnsDownAndKillsTheFirecrackerAtZero()
     {
         GestorPartida gestorPartida = Jugable();
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(0.1f);
-        Input.SetAxis("Horizontal", 0f);
+        EscenaJuego.Mover(0.1f);
         EngineLoop.Run(10f);
         Assert.True(Energia().ObtenerNivelEnergia() > 0);
         Assert.Equal(10, gestorPartida.VidasActuales());
@@ -111,9 +109,7 @@ public class LevelTests
     public void ReachingTheWaterScoresTheLevelAndTheEndPanelLoadsTheNextOne()
     {
         GestorPartida gestorPartida = Jugable();
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(1.5f);
-        Input.SetAxis("Horizontal", 0f);
+        EscenaJuego.Mover(1.5f);
         EscenaJuego.Tocar("agua");
         Assert.False(EscenaJuego.Personaje().permisoMover);
         Assert.True(gestorPartida.CompletadoNivelSel());
@@ -163,9 +159,7 @@ public class LevelTests
         EngineLoop.Run(8f);
         for (int muerte = 0; muerte < 4; muerte++)
         {
-            Input.SetAxis("Horizontal", 1f);
-            EngineLoop.Run(0.1f);
-            Input.SetAxis("Horizontal", 0f);
+            EscenaJuego.Mover(0.1f);
             EngineLoop.Run(10f);
         }
         Assert.Equal(5, GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().NumVecesSeguidasCargadoNivelActual());

@@ -42,7 +42,7 @@ public class PiecesTests
         });
         EngineLoop.Run(2f);
         Assert.False(GameObject.Find("/Nivel/PorTiempo").GetComponent<Rigidbody>().useGravity); // waits for the player's first move
-        Mover(0.1f);
+        EscenaJuego.Mover(0.1f);
         EngineLoop.Run(1.2f);
         Assert.True(GameObject.Find("/Nivel/PorTiempo").GetComponent<Rigidbody>().useGravity);
 
@@ -122,7 +122,7 @@ public class PiecesTests
         });
         Transform color = Escena.Buscar("/Nivel/Ecualizador/Color").transform;
         float y0 = color.position.y;
-        Mover(0.1f);
+        EscenaJuego.Mover(0.1f);
         EngineLoop.Run(0.8f);
         Assert.Equal(y0 + 1f, color.position.y, 2);
         Assert.Equal(2f, color.localScale.y, 2);
@@ -183,7 +183,7 @@ public class PiecesTests
         Rigidbody cuerpo = GameObject.Find("/Personaje").GetComponent<Rigidbody>();
         EscenaJuego.TocadoPorPersonaje(skin);
         Assert.True(GameObject.Find("/Sonidos/RecogerHelice").GetComponent<AudioSource>().isPlaying);
-        Mover(0.1f);
+        EscenaJuego.Mover(0.1f);
         Assert.True(cuerpo.velocity.y > 0.5f);
         Assert.Equal(GameObject.Find("/Personaje/personaje/Armature/espalda0/espalda1/cabeza").transform.position.y + 0.4f, skin.transform.position.y, 3);
 
@@ -207,9 +207,7 @@ public class PiecesTests
         Assert.Equal((0f, -1f), (personaje.avanceX, personaje.avanceZ));
         Assert.Equal(new Vector3(-18f, 6.5f, -4.5f), camara.nuevoOffsetObjetivo);
         Assert.True(camara.aplicarNuevoOffset);
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(0.2f);
-        Input.SetAxis("Horizontal", 0f);
+        EscenaJuego.Mover(0.2f);
         Assert.True(GameObject.Find("/Personaje").GetComponent<Rigidbody>().velocity.z < 0f);
 
         EscenaJuego.TocadoPorPersonaje(GameObject.Find("/Nivel/Esquina2"));

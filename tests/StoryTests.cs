@@ -123,9 +123,7 @@ public class StoryTests
         EngineLoop.Run(8f);
         Assert.False(GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().MenuEnergiaEstaActivo());
 
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(0.2f);
-        Input.SetAxis("Horizontal", 0f);
+        EscenaJuego.Mover(0.2f);
         EscenaJuego.TocadoPorPersonaje(GameObject.Find("/Nivel/Zoom"));
         EngineLoop.Run(3.5f);
         Assert.False(GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().MenuEnergiaEstaActivo());
