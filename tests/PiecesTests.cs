@@ -15,13 +15,6 @@ public class PiecesTests
         EngineLoop.Run(8f);
     }
 
-    static void Mover(float segundos)
-    {
-        Input.SetAxis("Horizontal", 1f);
-        EngineLoop.Run(segundos);
-        Input.SetAxis("Horizontal", 0f);
-    }
-
     static Collision ChoqueConPersonaje() { return new Collision(GameObject.Find("/Personaje").GetComponent<Collider>(), new Vector3(2f, 5f, 0f)); }
 
     [Fact]
