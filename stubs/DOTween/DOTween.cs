@@ -1,6 +1,6 @@
 // A small working replacement for DOTween (DG.Tweening): tweens interpolate their values over the
 // EngineLoop's time with the named eases, delays, loops (Restart, Yoyo, Incremental), relative ends,
-// time-scale independent update and ids; sequences place tweens, intervals and callbacks on a timeline.
+// time-scale independent update and ids; sequences place tweens and intervals on a timeline.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,10 +26,9 @@ namespace DG.Tweening
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool relative, started, playing = true, killed, isIndependentUpdate = DOTween.defaultTimeScaleIndependent;
+        internal bool relative, started, killed, isIndependentUpdate = DOTween.defaultTimeScaleIndependent;
         internal object id, target;
         internal TweenCallback onComplete, onUpdate;
-        internal Sequence sequence;
 
         // the tween's first frame: start values are read now
         internal virtual void Startup() { }
@@ -92,42 +91,27 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<KeyValuePair<float, Tween>> children = new List<KeyValuePair<float, Tween>>();
-        readonly List<KeyValuePair<float, TweenCallback>> callbacks = new List<KeyValuePair<float, TweenCallback>>();
-        float lastStart;
 
         internal Sequence() { ease = Ease.Linear; }
 
         internal void Insert(float at, Tween t)
         {
             DOTween.active.Remove(t);
-            t.sequence = this;
             children.Add(new KeyValuePair<float, Tween>(at, t));
-            lastStart = at;
             duration = Math.Max(duration, at + t.delay + t.FullDuration);
         }
 
         internal void AddInterval(float interval) { duration += interval; }
 
-        internal void AddCallback(float at, TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(at, callback)); }
-
-        internal float LastStart { get { return lastStart; } }
-
         internal override void Apply(float t, int loop)
         {
             float time = t * duration;
-            if (time < lastTime) fired.Clear();
-            lastTime = time;
             foreach (var c in children)
             {
                 float local = time - c.Key - c.Value.delay;
                 if (local >= 0f || c.Value.started) c.Value.Goto(Math.Max(local, 0f));
             }
-            foreach (var cb in callbacks.ToArray())
-                if (time >= cb.Key && !fired.Contains(cb.Value)) { fired.Add(cb.Value); cb.Value(); }
         }
-
-        readonly HashSet<TweenCallback> fired = new HashSet<TweenCallback>();
-        float lastTime;
     }
 
     public static class DOTween
@@ -173,7 +157,7 @@ namespace DG.Tweening
             return found.Length;
         }
 
-        public static bool IsTweening(object targetOrId) { return Matching(targetOrId).Any(t => t.playing); }
+        public static bool IsTweening(object targetOrId) { return Matching(targetOrId).Length > 0; }
 
         internal static Tween[] Matching(object targetOrId)
         {
@@ -184,7 +168,7 @@ namespace DG.Tweening
         {
             foreach (Tween t in active.ToArray())
             {
-                if (t.killed || !t.playing) continue;
+                if (t.killed) continue;
                 float dt = t.isIndependentUpdate ? unscaledDeltaTime : deltaTime;
                 if (t.delayDone < t.delay)
                 {
@@ -229,8 +213,6 @@ namespace DG.Tweening
 
         public static Sequence Append(this Sequence s, Tween t) { s.Insert(s.duration, t); return s; }
 
-        public static Sequence Join(this Sequence s, Tween t) { s.Insert(s.LastStart, t); return s; }
-
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Insert(atPosition, t); return s; }
 
         public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
@@ -239,13 +221,9 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
+        public static T Play<T>(this T t) where T : Tween { return t; } // tweens play from creation
 
         public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops ? t.FullDuration : t.duration; }
-
-        public static void Complete(this Tween t) { t.Kill(true); }
 
         public static void Kill(this Tween t, bool complete = false)
         {
