@@ -105,6 +105,7 @@ public class EffectsTests
         Juego.NuevoProceso();
         Juego.Arrancar();
         IdentidadPetardoAux aux = PetardoDeFondo(1f, 1f);
+        GameObject.Instantiate(aux.gameObject); // another one with the same look
         EngineLoop.Step();
         Transform mecha = aux.transform.Find("personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida");
         Assert.False(mecha.gameObject.activeSelf);
@@ -209,7 +210,7 @@ public class EffectsTests
         cubo.AddComponent<PruMoverCuboDOTween>();
         var rotar = Escena.Crear("/Rotar", typeof(PruRotarCuboDOTween));
         var camino = Escena.Crear("/Camino", typeof(Polyline)).GetComponent<Polyline>();
-        camino.nodes = new System.Collections.Generic.List<Vector3> { new Vector3(0f, 0f, 0f), new Vector3(4f, 0f, 0f), new Vector3(4f, 0f, 4f) };
+        camino.nodes = new System.Collections.Generic.List<Vector3> { new Vector3(2f, 0f, 0f), new Vector3(6f, 0f, 0f), new Vector3(6f, 0f, 4f) };
         camino.duracionRecorrido = 2f;
         var viajero = Escena.Inactivo("/Viajero");
         viajero.AddComponent<PruPathDOTween>().camino1 = camino;
@@ -221,8 +222,9 @@ public class EffectsTests
         EngineLoop.Run(0.5f);
         Assert.NotEqual(inicio, cubo.transform.position);
         Assert.InRange(rotar.transform.localEulerAngles.y, 260f, 290f); // three quarters of the turn at half time (OutQuad)
+        Assert.True(viajero.transform.position.x > 2f); // forward from its first node
         EngineLoop.Run(1.6f);
-        Assert.Equal(new Vector3(4f, 0f, 4f), viajero.transform.position);
+        Assert.Equal(new Vector3(6f, 0f, 4f), viajero.transform.position);
         Assert.Equal(0f, viajero.transform.localEulerAngles.x, 3);
     }
 }

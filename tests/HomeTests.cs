@@ -41,7 +41,8 @@ public class HomeTests
         EngineLoop.Run(1f);
         Assert.Equal("1-inicio", SceneManager.GetActiveScene().name);
 
-        EngineLoop.Run(0.5f);
+        EngineLoop.Run(1.7f);
+        Assert.Equal(1f, ui.textoBotonPlay.color.a, 2); // the Play label's blink waits shown in its second loop
         ui.AccionesPlay();
         ui.AccionesPlay();
         EngineLoop.Run(0.6f);

@@ -23,7 +23,11 @@ static class Juego
 
     static Juego()
     {
-        Application.logMessageReceived += (text, stack, type) => Log.Add(text);
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            Log.Add(text);
+            if (type == LogType.Exception) Assert.Fail("the game threw: " + text + "\n" + stack); // a test fails where the game throws
+        };
         foreach (Type t in typeof(GestorPartida).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
         {
             RuntimeHelpers.RunClassConstructor(t.TypeHandle);

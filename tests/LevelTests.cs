@@ -45,10 +45,19 @@ public class LevelTests
 
     static ControlMenuEnergia Energia() { return GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>(); }
 
-    [Fact]
-    public void AxisInputMovesAlongTheAxisLightsTheFuseAndASaltoTriggerJumps()
+    // a jump or catapult piece of the level: its trigger inside, its platform skin beside
+    static void Pieza(string nombre, string trigger)
     {
-        Jugable();
+        Escena.Crear("/Nivel/" + nombre + "/Colliders/" + trigger, typeof(BoxCollider)).GetComponent<BoxCollider>().isTrigger = true;
+        Escena.Crear("/Nivel/" + nombre + "/Skin/salto-plataforma");
+    }
+
+    [Fact]
+    public void AxisInputMovesAlongTheAxisLightsTheFuseAndJumpAndCatapultTriggersThrowIt()
+    {
+        CargarNivel();
+        EscenaJuego.alCargarNivel = nivel => { Pieza("Trampolin", "Saltox2"); Pieza("Lanzador", "Catapultax4y5"); };
+        EngineLoop.Run(8f);
         Rigidbody cuerpo = GameObject.Find("/Personaje").GetComponent<Rigidbody>();
         Input.SetAxis("Horizontal", 1f);
         EngineLoop.Run(0.2f);
@@ -57,9 +66,17 @@ public class LevelTests
         Assert.True(Energia().MenuEnergiaEstaActivo());
 
         Input.SetAxis("Horizontal", 0f);
-        EscenaJuego.Tocar("Saltox2");
+        EscenaJuego.Tocar("Trampolin/Colliders/Saltox2");
         Assert.Equal(6.8f, cuerpo.velocity.y, 3);
         Assert.True(GameObject.Find("/Sonidos/Salto").GetComponent<AudioSource>().isPlaying);
+        EngineLoop.Run(0.25f);
+        Assert.Equal(0.4f, GameObject.Find("/Nivel/Trampolin/Skin/salto-plataforma").transform.localPosition.y, 2);
+
+        cuerpo.velocity = Vector3.zero;
+        EscenaJuego.Tocar("Lanzador/Colliders/Catapultax4y5");
+        Assert.Equal(new Vector3(5.2f, 10.4f, 0f), cuerpo.velocity);
+        EngineLoop.Run(0.25f);
+        Assert.Equal(315f, GameObject.Find("/Nivel/Lanzador/Skin/salto-plataforma").transform.localEulerAngles.z, 0);
     }
 
     [Fact]

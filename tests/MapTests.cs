@@ -20,7 +20,7 @@ public class MapTests
         mapa.transformCamaraDesplazar = GameObject.Find("/Camara").transform;
         mapa.posXCamaraEscenariosCentrados = (float[])posiciones.Clone();
         mapa.panelScroll = Escena.Crear("/Mapa/Scroll", typeof(PressGesture), typeof(TransformGesture), typeof(FlickGesture));
-        mapa.botonAuxFocoMapa = Escena.Crear("/Mapa/BotonAuxFoco", typeof(ControlFocoBoton)).GetComponent<ControlFocoBoton>();
+        mapa.botonAuxFocoMapa = Escena.Crear("/Mapa/BotonAuxFoco", typeof(Button), typeof(ControlFocoBoton)).GetComponent<ControlFocoBoton>();
         mapa.botonAuxFocoMapa.image = Escena.Con<Image>("/Mapa/BotonAuxFoco/Imagen");
         mapa.botonAuxFocoMapa.image.color = Color.yellow;
         mapa.escenarios = Enumerable.Range(0, 5).Select(i =>
@@ -124,7 +124,7 @@ public class MapTests
     {
         Escena.Sonidos();
         Escena.Inactivo("/Canvas/PanelFadeInOut").AddComponent<CanvasGroup>();
-        var focoAux = Escena.Crear("/Canvas/MargenesSeguridad/BotonAuxFocoNiveles", typeof(ControlFocoBoton)).GetComponent<ControlFocoBoton>();
+        var focoAux = Escena.Crear("/Canvas/MargenesSeguridad/BotonAuxFocoNiveles", typeof(Button), typeof(ControlFocoBoton)).GetComponent<ControlFocoBoton>();
         focoAux.image = Escena.Con<Image>("/Canvas/MargenesSeguridad/BotonAuxFocoNiveles/Imagen");
         focoAux.image.color = Color.cyan;
         Escena.Inactivo("/Prefabs");

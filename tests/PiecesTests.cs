@@ -76,12 +76,15 @@ public class PiecesTests
         EngineLoop.Step();
         EscenaJuego.TocadoPorPersonaje(plataforma);
         Vector3 antes = personaje.position;
+        plataforma.transform.position += new Vector3(0f, 0.1f, 0f);
+        EngineLoop.Step();
+        Assert.Equal(antes.y + 0.1f, personaje.position.y, 3);
         plataforma.transform.position += new Vector3(0.1f, 0f, 0f);
         EngineLoop.Step();
-        Assert.Equal(antes.x + 0.1f, personaje.position.x, 3);
+        Assert.Equal(antes.z - 0.1f, personaje.position.z, 3); // turned to the right, it is carried along its own axes (Translate)
         plataforma.transform.position += new Vector3(5f, 0f, 0f);
         EngineLoop.Step();
-        Assert.Equal(antes.x + 0.1f, personaje.position.x, 3); // too far: it lets go
+        Assert.Equal(antes.x, personaje.position.x, 3); // too far: it lets go
     }
 
     [Fact]
@@ -173,6 +176,9 @@ public class PiecesTests
             helice.SetActive(true);
         });
         GameObject skin = GameObject.Find("/Nivel/Helice/Skin");
+        float giro = skin.transform.localEulerAngles.y;
+        EngineLoop.Run(0.25f);
+        Assert.Equal(90f, (skin.transform.localEulerAngles.y - giro + 360f) % 360f, 0); // it spins a turn a second
         Rigidbody cuerpo = GameObject.Find("/Personaje").GetComponent<Rigidbody>();
         EscenaJuego.TocadoPorPersonaje(skin);
         Assert.True(GameObject.Find("/Sonidos/RecogerHelice").GetComponent<AudioSource>().isPlaying);

@@ -128,9 +128,10 @@ public class StoryTests
         EngineLoop.Run(3.5f);
         Assert.False(GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().MenuEnergiaEstaActivo());
         Assert.True(GameObject.Find("/PackCamara").GetComponent<ControlCamara>().aplicarNuevoOffset);
+        var mecha = Escena.Buscar("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida").GetComponent<ParticleSystem>();
+        mecha.Play(); // the lit fuse burns
         EscenaJuego.TocadoPorPersonaje(GameObject.Find("/Nivel/Apagar"));
         EngineLoop.Run(5f);
-        var mecha = Escena.Buscar("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida").GetComponent<ParticleSystem>();
         Assert.False(mecha.isPlaying);
         Assert.False(mecha.emission.enabled);
 

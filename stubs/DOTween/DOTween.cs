@@ -64,6 +64,7 @@ namespace DG.Tweening
         readonly Func<T, T, T> add;
         readonly T endValue;
         T start, end;
+        internal Func<T, T, T> nearest; // an absolute end reached the short way round (RotateMode.Fast)
 
         internal Tweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
         {
@@ -78,7 +79,7 @@ namespace DG.Tweening
         internal override void Startup()
         {
             start = getter();
-            end = relative ? add(start, endValue) : endValue;
+            end = relative ? add(start, endValue) : nearest != null ? nearest(start, endValue) : endValue;
         }
 
         // incremental loops go on from where the last one ended
@@ -103,13 +104,16 @@ namespace DG.Tweening
 
         internal void AddInterval(float interval) { duration += interval; }
 
+        // steps not yet reached are rewound last to first, so that the earliest one's start value stands
         internal override void Apply(float t, int loop)
         {
             float time = t * duration;
+            foreach (var c in Enumerable.Reverse(children))
+                if (time - c.Key - c.Value.delay < 0f && c.Value.started) c.Value.Goto(0f);
             foreach (var c in children)
             {
                 float local = time - c.Key - c.Value.delay;
-                if (local >= 0f || c.Value.started) c.Value.Goto(Math.Max(local, 0f));
+                if (local >= 0f) c.Value.Goto(local);
             }
         }
     }

@@ -30,10 +30,11 @@ namespace DG.Tweening
 
         internal override void Startup()
         {
-            int n = waypoints.Length + 1 + (closed ? 1 : 0);
+            int first = waypoints.Length > 0 && waypoints[0] == target.position ? 0 : 1; // the current position, where it is not the first waypoint
+            int n = waypoints.Length + first + (closed ? 1 : 0);
             points = new Vector3[n];
             points[0] = target.position;
-            Array.Copy(waypoints, 0, points, 1, waypoints.Length);
+            Array.Copy(waypoints, 0, points, first, waypoints.Length);
             if (closed) points[n - 1] = points[0];
         }
 

@@ -89,12 +89,11 @@ namespace DG.Tweening
             return t.DOLocalRotate(endValue, duration, mode);
         }
 
-        // euler angles are tweened; Fast turns the short way round, the Add modes turn by the given angles
+        // euler angles are tweened; Fast turns the short way round (a relative turn keeps its angle), the Add modes turn by the given angles
         public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 from = t.localEulerAngles;
-            if (mode == RotateMode.Fast) endValue = new Vector3(Near(from.x, endValue.x), Near(from.y, endValue.y), Near(from.z, endValue.z));
             Tweener tween = Vector(t, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, duration);
+            if (mode == RotateMode.Fast) ((Tweener<Vector3>)tween).nearest = (from, to) => new Vector3(Near(from.x, to.x), Near(from.y, to.y), Near(from.z, to.z));
             return mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd ? tween.SetRelative() : tween;
         }
 
@@ -110,7 +109,7 @@ namespace DG.Tweening
 
         public static int DOComplete(this Object target, bool withCallbacks = false) { return DOTween.Kill(target, true); }
 
-        // the path starts where the object is and runs through the waypoints (Catmull-Rom or straight lines)
+        // the path starts where the object is (unless that is its first waypoint) and runs through the waypoints (Catmull-Rom or straight lines)
         public static PathTweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
         {

@@ -72,9 +72,19 @@ namespace UnityEngine
             set { sharedMaterial = value; owned = true; }
         }
 
-        public Material[] materials { get { return shared; } set { shared = value; } }
+        // and its own copies of all its materials
+        public Material[] materials
+        {
+            get
+            {
+                if (!ownedAll) for (int i = owned ? 1 : 0; i < shared.Length; i++) shared[i] = new Material(shared[i]);
+                owned = ownedAll = true;
+                return shared;
+            }
+            set { shared = value; owned = ownedAll = true; }
+        }
 
-        bool owned;
+        bool owned, ownedAll;
     }
 
     public class MeshRenderer : Renderer { }

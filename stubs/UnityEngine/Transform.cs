@@ -87,7 +87,8 @@ namespace UnityEngine
             parentValue.children.Add(this);
         }
 
-        public void Translate(Vector3 translation) { position += translation; }
+        // Unity's default Space.Self: along the object's own axes
+        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
