@@ -19,10 +19,10 @@ public class LevelTests
     [Fact]
     public void TheSelectedLevelLoadsWithItsDataPanelsAndFade()
     {
-        CargarNivel();
+        CargarNivel(0, 0);
         EngineLoop.Run(1.2f);
         Assert.True(EscenaJuego.Paneles().panelActo.activeSelf);
-        Assert.Equal("Suburbs · Level 2", Escena.Buscar("/Menu/PanelesUI/PanelActo/Titulo").GetComponent<Text>().text);
+        Assert.Equal("Suburbs · Level 1", Escena.Buscar("/Menu/PanelesUI/PanelActo/Titulo").GetComponent<Text>().text);
         EngineLoop.Run(2.5f);
         Assert.True(EscenaJuego.Paneles().panelNombrePetardo.activeSelf);
         EngineLoop.Run(4f);
@@ -32,6 +32,11 @@ public class LevelTests
         Assert.True(EscenaJuego.Personaje().permisoMover);
         Assert.Equal("15.0", Escena.Buscar("/Menu/MenuEnergia/Indicador/Texto").GetComponent<Text>().text);
         Assert.False(GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().MenuEnergiaEstaActivo());
+
+        GameObject.Find("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle>().IniciarProgramarRepetirNivelActual();
+        EngineLoop.Run(1.7f);
+        Assert.False(EscenaJuego.Paneles().panelActo.activeSelf); // only the first load shows it
+        Assert.Equal(2, GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().NumVecesSeguidasCargadoNivelActual());
     }
 
     // the level loaded and its start sequence over: the firecracker may move

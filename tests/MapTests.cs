@@ -128,9 +128,10 @@ public class MapTests
         focoAux.image = Escena.Con<Image>("/Canvas/MargenesSeguridad/BotonAuxFocoNiveles/Imagen");
         focoAux.image.color = Color.cyan;
         Escena.Inactivo("/Prefabs");
-        GameObject boton = Escena.Crear("/Prefabs/BotonNivel", typeof(InfoBotonNivel), typeof(ControlFocoNivelEnSeleccionNiveles));
+        GameObject boton = Escena.Crear("/Prefabs/BotonNivel", typeof(Button), typeof(InfoBotonNivel), typeof(ControlFocoNivelEnSeleccionNiveles));
         Escena.Con<Animator>("/Prefabs/BotonNivel/Zoom");
         var info = boton.GetComponent<InfoBotonNivel>();
+        boton.GetComponent<Button>().onClick.AddListener(info.IrNivelBoton);
         foreach (var campo in typeof(InfoBotonNivel).GetFields().Where(f => f.FieldType != typeof(int)))
         {
             string ruta = "/Prefabs/BotonNivel/" + campo.Name;
@@ -199,6 +200,23 @@ public class MapTests
         Input.Press("Submit");
         EngineLoop.Run(0.6f);
         Assert.Equal("5-juego", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ATapOnALevelButtonLoadsItsLevel()
+    {
+        Juego.NuevoProceso();
+        GestorPartida gestorPartida = Juego.Arrancar();
+        GestorPartida.escenarioSel = 0;
+        for (GestorPartida.nivelSel = 0; GestorPartida.nivelSel < 2; GestorPartida.nivelSel++)
+            gestorPartida.ActualizarPuntuacionNivelSel(4f, 4.4f, 9f, 15f, true, false);
+        GestorPartida.nivelSel = 0;
+        InfoBotonNivel[] botones = Botones(SeleccionNiveles());
+        Assert.Equal(3, botones.Length);
+        botones[2].GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(0.6f);
+        Assert.Equal("5-juego", SceneManager.GetActiveScene().name);
+        Assert.Equal(2, GestorPartida.nivelSel);
     }
 
     [Fact]
@@ -295,11 +313,9 @@ public class MapTests
         Assert.Equal("2-home", SceneManager.GetActiveScene().name);
     }
 
-    [Fact]
-    public void ThePinyataEndingThanksAndGoesHome()
+    // "10-resultados The End Pinyata": its texts, fade and button
+    static void FinPinyata()
     {
-        Juego.NuevoProceso();
-        Juego.Arrancar();
         Escena.Sonidos();
         GameObject raiz = Escena.Inactivo("/TheEnd");
         var fin = raiz.AddComponent<ControlPanelesUI_TheEnd_Pinyata>();
@@ -309,12 +325,39 @@ public class MapTests
         fin.thisIsTheEnd_AndRemember = Escena.Con<Text>("/TheEnd/ThisIsTheEnd/AndRemember");
         fin.thisIsTheEnd_Run = Escena.Con<Text>("/TheEnd/ThisIsTheEnd/Run");
         fin.thisIsTheEnd_Boton = Escena.Con<Button>("/TheEnd/ThisIsTheEnd/Boton");
+        fin.thisIsTheEnd_Boton.onClick.AddListener(fin.AccionesIrHome);
         raiz.SetActive(true);
-        EngineLoop.Run(0.1f);
+    }
+
+    [Fact]
+    public void TheLastPinyataLevelEndsInThePinyataEndingThatThanksAndGoesHome()
+    {
+        Juego.NuevoProceso();
+        Juego.Arrancar();
+        GestorPartida.tipoJuegoSel = GestorPartida.LVL_TIPO_PINYATA;
+        GestorPartida.escenarioSel = 3;
+        GestorPartida.nivelSel = GestorPartida.NumNivelesEscenario(3) - 1;
+        Input.SetJoysticks("Gamepad");
+        EscenaJuego.Crear();
+        ControlPanelesUI paneles = EscenaJuego.Paneles();
+        ControlFocoBoton siguiente = Escena.BotonConFoco("/Menu/PanelesUI/PanelFinNivelPinyata/Siguiente", paneles.BotonSiguienteNivelPanelFinNivel);
+        paneles.GetComponent<ControlFocoJuego>().opcionesPanelFinNivel = new[] { siguiente };
+        SceneManager.sceneLoaded += (escena, modo) => { if (escena.name == "10-resultados The End Pinyata") FinPinyata(); };
+        EngineLoop.Run(8f);
+        EscenaJuego.Tocar("agua");
+        EngineLoop.Run(2.5f);
+        Assert.True(paneles.panelFinNivelPinyata.activeSelf);
+        Assert.True(siguiente.TieneElFoco());
+        Assert.False(Juego.Registrado("no contemplado"));
+
+        Input.Press("Submit");
+        EngineLoop.Run(0.7f);
+        Assert.Equal("10-resultados The End Pinyata", SceneManager.GetActiveScene().name);
+        var fin = GameObject.Find("/TheEnd").GetComponent<ControlPanelesUI_TheEnd_Pinyata>();
         Assert.True(fin.thisIsTheEnd.activeSelf);
         Assert.Equal("Thanks for playing", fin.thisIsTheEnd_Thanks.text);
-        fin.AccionesIrHome();
-        fin.AccionesIrHome();
+        fin.thisIsTheEnd_Boton.onClick.Invoke();
+        fin.thisIsTheEnd_Boton.onClick.Invoke();
         EngineLoop.Run(1.6f);
         Assert.Equal("2-home", SceneManager.GetActiveScene().name);
     }

@@ -94,6 +94,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is Object o && map.TryGetValue(o, out Object mapped))
                             f.SetValue(c, mapped);
+                        else if (f.GetValue(c) is Events.UnityEvent e) f.SetValue(c, e.CopyFor(map));
             }
             copy.name = source.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);

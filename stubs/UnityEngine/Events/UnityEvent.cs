@@ -18,6 +18,15 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke() { foreach (UnityAction l in listeners.ToArray()) l(); }
+
+        // Instantiate: the copy's own event, whose listeners on objects of the original call their copies
+        internal UnityEvent CopyFor(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEvent)System.Activator.CreateInstance(GetType());
+            foreach (UnityAction l in listeners)
+                copy.AddListener(l.Target is Object o && map.TryGetValue(o, out Object mapped) ? (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), mapped, l.Method) : l);
+            return copy;
+        }
     }
 
     public class UnityEvent<T0>

@@ -38,8 +38,8 @@ public class ControlCargaNiveles : MonoBehaviour
     private bool fadeEntradaEnElJuegoIniciado = false;
 
     private int numVezCargaMismoNivel = 1;
-    private int ultimoEscenarioCargado = 0;
-    private int ultimoNivelCargado = 0;
+    private int ultimoEscenarioCargado = -1;
+    private int ultimoNivelCargado = -1;
 
     private int numNivelesInARow = 5;
     private int vecesCumplePrimeraParteRequisitosTiempoExtraNivelDificilInARow = 0;

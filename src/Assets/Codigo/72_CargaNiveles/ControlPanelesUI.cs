@@ -195,8 +195,19 @@ public class ControlPanelesUI : MonoBehaviour {
         if (!botonPanelPulsado) {
             botonPanelPulsado = true;
             CerrarPanelesFinNivel ();
-            GameObject.Find ("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle> ().IniciarProgramarIrNivelSiguiente ();
+            int escenarioSiguiente, nivelSiguiente;
+            if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA && !gestorPartida.SiguienteEscenarioNivel (out escenarioSiguiente, out nivelSiguiente)) {
+                StartCoroutine (ProgramarIrEscena ("10-resultados The End Pinyata"));   // tras el ultimo nivel pinyata, su final
+            } else {
+                GameObject.Find ("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle> ().IniciarProgramarIrNivelSiguiente ();
+            }
         }
+    }
+
+    private IEnumerator ProgramarIrEscena (string nombreEscena) {
+        FadeInPanelFondo (1f, 0.5f);
+        yield return new WaitForSeconds (0.5f);
+        SceneManager.LoadScene (nombreEscena);
     }
 
     public void BotonRepetirNivelPanelFinNivel () {
@@ -269,7 +280,7 @@ public class ControlPanelesUI : MonoBehaviour {
         panel.transform.SetAsLastSibling ();
         StartCoroutine (LanzarAnimacionPanelEntra (panel, esperaInicioAnimacion, velocidadVisualizarPanel));
 
-        controlFocoJuego.NuevoPanelEntra (panel.name);
+        controlFocoJuego.NuevoPanelEntra (NombrePanelFoco (panel));
     }
 
     private IEnumerator LanzarAnimacionPanelEntra (GameObject panel, float esperaInicioAnimacion, float velocidadVisualizarPanel = 1) {
@@ -293,7 +304,12 @@ public class ControlPanelesUI : MonoBehaviour {
             panel.SetActive (false);
         });
 
-        controlFocoJuego.PanelSale (panel.name);
+        controlFocoJuego.PanelSale (NombrePanelFoco (panel));
+    }
+
+    // El panel de fin de nivel pinyata lleva el foco del panel de fin de nivel (ControlFocoJuego no tiene otro)
+    private string NombrePanelFoco (GameObject panel) {
+        return panel == panelFinNivelPinyata ? "PanelFinNivel" : panel.name;
     }
 
     private void EvitarInteraccionUsuario () {

@@ -33,4 +33,11 @@ public class InfoBotonNivel : MonoBehaviour
 	public GameObject diamanteLleno;
 	public GameObject diamanteVacio;
 	public GameObject diamanteBloqueado;
+
+	// onClick del boton: ir al nivel del boton, como Submit en GenerarBotonesNiveles
+	public void IrNivelBoton()
+	{
+		GestorPartida.nivelSel = numNivelSelBoton;
+		FindObjectOfType<GenerarBotonesNiveles>().SendMessage("IrNivelSel");
+	}
 }
