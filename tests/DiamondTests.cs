@@ -72,7 +72,7 @@ public class DiamondTests
         Assert.Equal("15.0", Escena.Buscar("/Menu/MenuEnergia/Indicador/Texto").GetComponent<Text>().text);
     }
 
-    static GestorPartida Pinyata(int nivel)
+    static GestorPartida Pinyata(int nivel, System.Action<GameObject> alCargarNivel = null)
     {
         Juego.NuevoProceso();
         GestorPartida gestorPartida = Juego.Arrancar();
@@ -81,6 +81,7 @@ public class DiamondTests
         GestorPartida.escenarioSel = 0;
         GestorPartida.nivelSel = nivel;
         EscenaJuego.Crear();
+        EscenaJuego.alCargarNivel = alCargarNivel;
         EngineLoop.Run(8f);
         return gestorPartida;
     }
@@ -105,7 +106,12 @@ public class DiamondTests
         Assert.Equal(new[] { Color.green, Color.red, Color.yellow, Color.cyan }, Hud());
 
         EscenaJuego.TocadoPorPersonaje(nodo);
-        EngineLoop.Run(0.7f);
+        Assert.True(GameObject.Find("/Nivel/EfectoAlCoger").activeSelf);
+        EngineLoop.Run(0.2f);
+        var rastro = GameObject.Find("/Nivel/prefabRastroBolaFiltroDerecha(Clone)").GetComponent<ControlParticulasMoverQuedarQuieto>();
+        Assert.True(rastro.rastroMover.emission.enabled);
+        Assert.False(rastro.skinOcultarMientrasRastroMover.activeSelf);
+        EngineLoop.Run(0.5f);
         Assert.Null(GameObject.Find("/Nivel/NodoLlamaDiamante"));
         Assert.Equal(4, GameObject.FindObjectsOfType<ControlBolaSecuenciaColor>().Length);
         Assert.Equal(new Vector3(4.12f, 7f, 0f), Bola(ControlBolaSecuenciaColor.ColorBola.FiltroDerecha).transform.localPosition);
@@ -143,22 +149,38 @@ public class DiamondTests
         Assert.Equal(4, Hud().Length);
     }
 
-    [Fact]
-    public void CollectedPiecesSpawnSceneryThatTheirFilterControls()
+    // the firecracker takes the flame's node at that place
+    static void Tomar(Vector3 posicion)
     {
-        Pinyata(12); // "0x76": the first piece opens two bridges of the red filter
+        EscenaJuego.TocadoPorPersonaje(GameObject.FindObjectsOfType<RecogerLlamaDiamante>().First(r => r.transform.localPosition == posicion).gameObject);
+        EngineLoop.Run(0.7f);
+    }
+
+    [Fact]
+    public void PiecesAndBallsTheFlamePlacesObeyTheirFilterAndAPieceItDestroysLeavesIt()
+    {
+        Pinyata(17, nivel => // "0x73": the red spike that the flame destroys and another red block
+        {
+            FilterTests.PiezaFiltro("/Nivel/EscenarioFiltroDerecha/PinchoVertical-FiltroDerecha");
+            FilterTests.PiezaFiltro("/Nivel/EscenarioFiltroDerecha/Bloque");
+        });
         PlayerPrefs.SetInt("filtroDerechaPinyataEnInventario", 1);
         GameObject.Find("/Menu/FiltrosColor").GetComponent<ControlFiltrosColor>().ActualizarBotonesInventario();
-        EscenaJuego.TocadoPorPersonaje(GameObject.Find("/Nivel/NodoLlamaDiamante"));
-        EngineLoop.Run(0.7f);
-        GameObject trozo = GameObject.FindObjectsOfType<RecogerLlamaDiamante>().Select(r => r.gameObject).First(g => g.transform.localPosition == new Vector3(-2f, 6f, 0f));
-        EscenaJuego.TocadoPorPersonaje(trozo);
-        EngineLoop.Run(0.2f);
-        GameObject[] puentes = GameObject.FindObjectsOfType<ControlAparecerDesaparecer>().Select(c => c.objetoAparecerDesaparecer).Where(o => o.name == "Puente_FiltroDerecha").ToArray();
-        Assert.Equal(2, puentes.Length);
-        Assert.Equal(new[] { 1f, 2f }, puentes.Select(p => p.transform.localPosition.x).OrderBy(x => x));
+        ControlAparecerDesaparecer pincho = GameObject.FindObjectsOfType<ControlAparecerDesaparecer>().First(c => c.objetoAparecerDesaparecer.name == "PinchoVertical-FiltroDerecha");
+        foreach (Vector3 nodo in new[] { new Vector3(-2f, 6f, 0f), new Vector3(0f, 6f, 0f), new Vector3(-5f, 8f, 0f), new Vector3(-6f, 6f, 0f) }) Tomar(nodo);
+        Assert.Null(GameObject.Find("/Nivel/EscenarioFiltroDerecha/PinchoVertical-FiltroDerecha"));
+        GameObject[] rojos = GameObject.FindObjectsOfType<ControlAparecerDesaparecer>().Select(c => c.objetoAparecerDesaparecer)
+            .Where(o => o.name == "BaldosaSaltarx2_FiltroDerecha" || o.name == "Bloque").Append(Bola(ControlBolaSecuenciaColor.ColorBola.FiltroDerecha).gameObject).ToArray();
+        Assert.Equal(4, rojos.Length);
+        Assert.Equal(new[] { -6f, -4f }, rojos.Where(o => o.name.StartsWith("Baldosa")).Select(o => o.transform.localPosition.x).OrderBy(x => x));
+
         Input.Press("RedFilter");
         EngineLoop.Run(0.6f);
-        Assert.All(puentes, p => Assert.False(p.activeSelf));
+        Assert.All(rojos, o => Assert.False(o.activeSelf));
+        Input.Press("NoFilters");
+        EngineLoop.Run(0.6f);
+        Assert.All(rojos, o => Assert.True(o.activeSelf));
+        Assert.False(pincho.transform.Find("EfectoAparecer/Particulas").GetComponent<ParticleSystem>().isPlaying);
+        Assert.False(pincho.transform.Find("EfectoDesaparecer/Particulas").GetComponent<ParticleSystem>().isPlaying);
     }
 }

@@ -142,16 +142,25 @@ static class EscenaJuego
         return panel;
     }
 
-    // the diamond flame's node, skins, trails, balls of each colour and the scenery pieces it spawns
+    // the diamond flame's node with its pickup effect, skins, trails with their particles, balls of each
+    // colour (a coloured one vanishes with its filter) and the scenery pieces it spawns
     static void PrefabsLlamaDiamante(ControlLlamaDiamante llama, InstanciarPrefabEscenario instanciar)
     {
-        llama.prefabNodoLlamaDiamante = Prefab("NodoLlama", typeof(SphereCollider), typeof(RecogerLlamaDiamante)).transform;
+        llama.prefabNodoLlamaDiamante = Prefab("NodoLlama", typeof(SphereCollider), typeof(RecogerLlamaDiamante), typeof(ControlEfectoAlCoger)).transform;
+        llama.prefabNodoLlamaDiamante.GetComponent<ControlEfectoAlCoger>().efectoAlCoger = Escena.Crear("/Prefabs/NodoLlama/EfectoAlCoger");
         foreach (var campo in typeof(ControlLlamaDiamante).GetFields().Where(f => f.Name.StartsWith("prefabSkin") || f.Name.StartsWith("prefabRastro")))
             campo.SetValue(llama, Prefab(campo.Name).transform);
+        foreach (var campo in typeof(ControlLlamaDiamante).GetFields().Where(f => f.Name.StartsWith("prefabRastro")))
+        {
+            var particulas = Escena.Crear("/Prefabs/" + campo.Name, typeof(ControlParticulasMoverQuedarQuieto)).GetComponent<ControlParticulasMoverQuedarQuieto>();
+            particulas.rastroMover = Escena.Con<ParticleSystem>("/Prefabs/" + campo.Name + "/Rastro");
+            particulas.particulasQuieto = Escena.Con<ParticleSystem>("/Prefabs/" + campo.Name + "/Quieto");
+            particulas.skinOcultarMientrasRastroMover = Escena.Crear("/Prefabs/" + campo.Name + "/Skin");
+        }
         foreach (ControlBolaSecuenciaColor.ColorBola color in Enum.GetValues(typeof(ControlBolaSecuenciaColor.ColorBola)))
         {
             string ruta = "/Prefabs/Bola" + color;
-            GameObject bola = Prefab("Bola" + color);
+            GameObject bola = color == ControlBolaSecuenciaColor.ColorBola.SinFiltro ? Prefab("Bola" + color) : FilterTests.PiezaFiltro(ruta);
             var control = bola.AddComponent<ControlBolaSecuenciaColor>();
             control.colorBola = color;
             control.skinRecoger = Escena.Crear(ruta + "/SkinRecoger");
@@ -160,6 +169,7 @@ static class EscenaJuego
             control.colliderExplotar = Escena.Con<SphereCollider>(ruta + "/SkinExplotar/Explotar");
             control.particulas = Escena.Crear(ruta + "/Particulas");
             control.sombra = Escena.Crear(ruta + "/Sombra");
+            control.controlAparecerDesaparecer = bola.GetComponentInChildren<ControlAparecerDesaparecer>(true);
             typeof(ControlLlamaDiamante).GetField("prefabBola" + color).SetValue(llama, bola.transform);
         }
         instanciar.prefabsEscenario = Enum.GetNames(typeof(InstanciarPrefabEscenario.TipoPrefabEscenario))

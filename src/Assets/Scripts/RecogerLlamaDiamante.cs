@@ -9,12 +9,14 @@ using DG.Tweening;
 /// </summary>
 public class RecogerLlamaDiamante : MonoBehaviour {
     private ControlLlamaDiamante controlLlamaDiamante;
+    private ControlFiltrosColor controlFiltrosColor;
     private ControlLlamaDiamante.NodoLlamaDiamante nodo;
     private int profundidadNodo;
     private bool recogido;
 
     public void Inicializar (int profundidad, ControlLlamaDiamante.NodoLlamaDiamante nodoLlamaDiamante) {
         controlLlamaDiamante = GameObject.Find("/ControlCargaNiveles").GetComponent<ControlLlamaDiamante>();
+        controlFiltrosColor = GameObject.Find("/Menu/FiltrosColor").GetComponent<ControlFiltrosColor>();
         profundidadNodo = profundidad;
         nodo = nodoLlamaDiamante;
 
@@ -31,6 +33,10 @@ public class RecogerLlamaDiamante : MonoBehaviour {
                 GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().TiempoExtraSiMenuEnergiaActivo(nodo.valorNodo_float);
             }
             GameObject.Find("/Sonidos/RecogerTrozoDiamante").GetComponent<AudioSource>().Play();
+            ControlEfectoAlCoger controlEfectoAlCoger = GetComponent<ControlEfectoAlCoger>();
+            if (controlEfectoAlCoger != null) {
+                controlEfectoAlCoger.VerEfecto();
+            }
 
             if (nodo.hijosNodo != null) {
                 foreach (ControlLlamaDiamante.NodoLlamaDiamante hijo in nodo.hijosNodo) {
@@ -44,13 +50,13 @@ public class RecogerLlamaDiamante : MonoBehaviour {
     void ColocarNodo (ControlLlamaDiamante.NodoLlamaDiamante hijo) {
         switch (hijo.tipoNodo) {
             case ControlLlamaDiamante.TipoNodo.BolaFiltroDerecha:
-                LanzarRastro(hijo, () => Colocar(controlLlamaDiamante.prefabBolaFiltroDerecha, hijo.posicion));
+                LanzarRastro(hijo, () => ColocarBola(controlLlamaDiamante.prefabBolaFiltroDerecha, hijo.posicion, controlFiltrosColor.NuevoControlAparecerDesaparecerFiltroDerecha));
                 break;
             case ControlLlamaDiamante.TipoNodo.BolaFiltroAbajo:
-                LanzarRastro(hijo, () => Colocar(controlLlamaDiamante.prefabBolaFiltroAbajo, hijo.posicion));
+                LanzarRastro(hijo, () => ColocarBola(controlLlamaDiamante.prefabBolaFiltroAbajo, hijo.posicion, controlFiltrosColor.NuevoControlAparecerDesaparecerFiltroAbajo));
                 break;
             case ControlLlamaDiamante.TipoNodo.BolaFiltroArriba:
-                LanzarRastro(hijo, () => Colocar(controlLlamaDiamante.prefabBolaFiltroArriba, hijo.posicion));
+                LanzarRastro(hijo, () => ColocarBola(controlLlamaDiamante.prefabBolaFiltroArriba, hijo.posicion, controlFiltrosColor.NuevoControlAparecerDesaparecerFiltroArriba));
                 break;
             case ControlLlamaDiamante.TipoNodo.BolaSinFiltro:
                 LanzarRastro(hijo, () => Colocar(controlLlamaDiamante.prefabBolaSinFiltro, hijo.posicion));
@@ -59,6 +65,10 @@ public class RecogerLlamaDiamante : MonoBehaviour {
                 LanzarRastro(hijo, () => {
                     GameObject objetoDestruir = GameObject.Find(hijo.valorNodo_string);
                     if (objetoDestruir != null) {
+                        // Su filtro ya no lo hace aparecer ni desaparecer
+                        foreach (ControlAparecerDesaparecer controlAparecerDesaparecer in FindObjectsOfType<ControlAparecerDesaparecer>()) {
+                            if (controlAparecerDesaparecer.objetoAparecerDesaparecer == objetoDestruir) controlAparecerDesaparecer.activo = false;
+                        }
                         Destroy(objetoDestruir);
                     }
                 });
@@ -87,11 +97,27 @@ public class RecogerLlamaDiamante : MonoBehaviour {
         return colocado;
     }
 
+    // Una bola de color se registra en el filtro de su color, como InstanciarPrefabEscenario hace con las piezas
+    void ColocarBola (Transform prefab, Vector3 posicion, Action<ControlAparecerDesaparecer> registrarEnFiltro) {
+        ControlAparecerDesaparecer controlAparecerDesaparecer = Colocar(prefab, posicion).GetComponentInChildren<ControlAparecerDesaparecer>();
+        if (controlAparecerDesaparecer != null) {
+            registrarEnFiltro(controlAparecerDesaparecer);
+        }
+    }
+
     // El rastro viaja desde este nodo hasta la posicion del hijo, y alli se coloca el hijo
     void LanzarRastro (ControlLlamaDiamante.NodoLlamaDiamante hijo, Action alLlegar) {
         Transform rastro = Colocar(controlLlamaDiamante.PrefabSkinNodo(hijo.tipoNodo), transform.localPosition);
+        ControlParticulasMoverQuedarQuieto particulas = rastro.GetComponent<ControlParticulasMoverQuedarQuieto>();
+        if (particulas != null) {
+            particulas.VerParticulasRastroMover(true);
+        }
         rastro.DOLocalMoveX(hijo.posicion.x, 0.5f).SetEase(Ease.Linear);
         rastro.DOLocalMoveY(hijo.posicion.y, 0.5f).SetEase(Ease.OutQuad).OnComplete(() => {
+            if (particulas != null) {
+                particulas.VerParticulasRastroMover(false);
+                particulas.VerParticulasQuieto(true);
+            }
             Destroy(rastro.gameObject);
             alLlegar();
         });

@@ -23,10 +23,13 @@ public class ControlAparecerDesaparecer : MonoBehaviour
 		efectoDesaparecer = GetComponentInChildren<EfectoDesaparecerEjecutar>(true);
 	}
 
-	// Los efectos se situan sobre el objeto del escenario
+	// Los efectos se situan sobre el objeto del escenario (si aun vuelve: uno destruido ya no tiene posicion)
 	public void PosicionarAparecerDesaparecer()
 	{
-		transform.position = objetoAparecerDesaparecer.transform.position;
+		if (activo)
+		{
+			transform.position = objetoAparecerDesaparecer.transform.position;
+		}
 	}
 
 	public void ProgramarActivarEfectoDesaparecer(float espera)
