@@ -65,10 +65,6 @@ public class RecogerLlamaDiamante : MonoBehaviour {
                 LanzarRastro(hijo, () => {
                     GameObject objetoDestruir = GameObject.Find(hijo.valorNodo_string);
                     if (objetoDestruir != null) {
-                        // Su filtro ya no lo hace aparecer ni desaparecer
-                        foreach (ControlAparecerDesaparecer controlAparecerDesaparecer in FindObjectsOfType<ControlAparecerDesaparecer>()) {
-                            if (controlAparecerDesaparecer.objetoAparecerDesaparecer == objetoDestruir) controlAparecerDesaparecer.activo = false;
-                        }
                         Destroy(objetoDestruir);
                     }
                 });

@@ -23,10 +23,16 @@ public class ControlAparecerDesaparecer : MonoBehaviour
 		efectoDesaparecer = GetComponentInChildren<EfectoDesaparecerEjecutar>(true);
 	}
 
-	// Los efectos se situan sobre el objeto del escenario (si aun vuelve: uno destruido ya no tiene posicion)
+	// Su filtro lo controla mientras esta activo y su objeto existe (la llama diamante puede destruirlo)
+	bool ControlaSuObjeto()
+	{
+		return activo && objetoAparecerDesaparecer != null;
+	}
+
+	// Los efectos se situan sobre el objeto del escenario
 	public void PosicionarAparecerDesaparecer()
 	{
-		if (activo)
+		if (ControlaSuObjeto())
 		{
 			transform.position = objetoAparecerDesaparecer.transform.position;
 		}
@@ -46,7 +52,7 @@ public class ControlAparecerDesaparecer : MonoBehaviour
 
 	public void ActivarEfectoDesaparecer()
 	{
-		if (activo && !desaparecido)
+		if (ControlaSuObjeto() && !desaparecido)
 		{
 			desaparecido = true;
 			objetoAparecerDesaparecer.SetActive(false);
@@ -58,7 +64,7 @@ public class ControlAparecerDesaparecer : MonoBehaviour
 	public void ActivarEfectoAparecer()
 	{
 		StopAllCoroutines();
-		if (activo && desaparecido)
+		if (ControlaSuObjeto() && desaparecido)
 		{
 			desaparecido = false;
 			PosicionarAparecerDesaparecer();
