@@ -149,9 +149,9 @@ static class EscenaJuego
         llama.prefabNodoLlamaDiamante = Prefab("NodoLlama", typeof(SphereCollider), typeof(RecogerLlamaDiamante), typeof(ControlEfectoAlCoger)).transform;
         llama.prefabNodoLlamaDiamante.GetComponent<ControlEfectoAlCoger>().efectoAlCoger = Escena.Crear("/Prefabs/NodoLlama/EfectoAlCoger");
         foreach (var campo in typeof(ControlLlamaDiamante).GetFields().Where(f => f.Name.StartsWith("prefabSkin") || f.Name.StartsWith("prefabRastro")))
-            campo.SetValue(llama, Prefab(campo.Name).transform);
-        foreach (var campo in typeof(ControlLlamaDiamante).GetFields().Where(f => f.Name.StartsWith("prefabRastro")))
         {
+            campo.SetValue(llama, Prefab(campo.Name).transform);
+            if (!campo.Name.StartsWith("prefabRastro")) continue;
             var particulas = Escena.Crear("/Prefabs/" + campo.Name, typeof(ControlParticulasMoverQuedarQuieto)).GetComponent<ControlParticulasMoverQuedarQuieto>();
             particulas.rastroMover = Escena.Con<ParticleSystem>("/Prefabs/" + campo.Name + "/Rastro");
             particulas.particulasQuieto = Escena.Con<ParticleSystem>("/Prefabs/" + campo.Name + "/Quieto");

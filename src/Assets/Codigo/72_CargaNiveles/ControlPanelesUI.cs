@@ -266,9 +266,7 @@ public class ControlPanelesUI : MonoBehaviour {
             GameObject.Find ("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle> ().IniciarProgramarRepetirNivelActual (false);
         } else {
             ControlIntersitialAds.FinalizarIntersitialAdsPorFinVidas ();
-            FadeInPanelFondo (1f, 0.5f);
-            yield return new WaitForSeconds (0.5f);
-            SceneManager.LoadScene ("2-home");
+            yield return ProgramarIrEscena ("2-home");
         }
     }
 
