@@ -86,8 +86,14 @@ public class StoryTests
         Nivel(escenario, nivel, dialogo);
         Assert.False(EscenaJuego.Personaje().permisoMover);
         Assert.NotEqual(string.Empty, TextoHistoria().text);
-        for (int i = 0; i < frases; i++)
+        var avanzar = dialogo.GetMethod("TextosAvanzar");
+        avanzar.Invoke(GameObject.Find("/Nivel/Historia").GetComponent(dialogo), null);
+        avanzar.Invoke(GameObject.Find("/Nivel/Historia").GetComponent(dialogo), null); // a second tap and Submit during the hide
+        Input.Press("Submit");
+        EngineLoop.Run(0.2f);
+        for (int i = 1; i < frases; i++)
         {
+            Assert.NotEqual(string.Empty, TextoHistoria().text); // no sentence skipped
             Input.Press("Submit");
             EngineLoop.Run(0.2f);
         }

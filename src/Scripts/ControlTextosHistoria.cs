@@ -16,6 +16,7 @@ public class ControlTextosHistoria: MonoBehaviour {
 	public string idTextosNivel;
 		
 	bool iniciado = false;
+	bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
 
 
 
@@ -116,7 +117,7 @@ public class ControlTextosHistoria: MonoBehaviour {
 	
 	void Update()
 	{
-		if (iniciado && textoHistoria.text != string.Empty && Input.GetButtonDown ("Submit"))
+		if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty && Input.GetButtonDown ("Submit"))
 		{						
 			SiguienteFrase();			
 		}				
@@ -143,6 +144,8 @@ public class ControlTextosHistoria: MonoBehaviour {
 
 	public void TextosAvanzar()
 	{
+		if (avanzandoFrase) return;
+		avanzandoFrase = true;
 		
 		panelTextoHistoria.transform.DOScaleY(0, 0.1f).SetEase(Ease.OutQuad).OnComplete(() => 
 			{
@@ -157,6 +160,7 @@ public class ControlTextosHistoria: MonoBehaviour {
 	void SiguienteFrase ()
 	{
 		numFraseActual++;
+		avanzandoFrase = false;
 		
 		textoHistoria.text = ProcesarTextoFraseActual ();//	avanza la frase o la deja en blanco si no hay más
 		if (textoHistoria.text != string.Empty)

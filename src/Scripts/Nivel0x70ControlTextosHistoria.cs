@@ -27,6 +27,7 @@ public class Nivel0x70ControlTextosHistoria : MonoBehaviour {//Control Textos Hi
     private Vector3 correccionOffsetObjetivoParaAnimacionPetardo = new Vector3(-7, 7, -15);
 
     private bool iniciado = false;
+    private bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
 
     //Panel Menú-Controles
     private GameObject menuControles;
@@ -125,7 +126,7 @@ public class Nivel0x70ControlTextosHistoria : MonoBehaviour {//Control Textos Hi
 
     void Update() {
 
-        if (iniciado && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
+        if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
             SiguienteFrase();
         }
 
@@ -151,6 +152,8 @@ public class Nivel0x70ControlTextosHistoria : MonoBehaviour {//Control Textos Hi
 
     //Botón Textos Avanzar
     public void TextosAvanzar() {
+        if (avanzandoFrase) return;
+        avanzandoFrase = true;
         panelTextoHistoria.transform.DOScaleY(0, 0.1f).SetEase(Ease.InQuart).OnComplete(() => SiguienteFrase());
         panelTextoHistoria.GetComponent<CanvasGroup>().DOFade(0, 0.1f).SetEase(Ease.InQuart);
     }
@@ -158,6 +161,7 @@ public class Nivel0x70ControlTextosHistoria : MonoBehaviour {//Control Textos Hi
     //Métodos privados
     private void SiguienteFrase() {
         numFraseActual += 1;
+        avanzandoFrase = false;
         textoHistoria.text = ProcesarTextoFraseActual();
         if (textoHistoria.text != string.Empty) {
             panelTextoHistoria.transform.DOScaleY(1, 0.1f).SetEase(Ease.OutQuart);

@@ -21,6 +21,7 @@ public class NivelFinal0ControlTextosHistoria : MonoBehaviour {//Control Textos 
     private Vector3 correccionOffsetObjetivoParaAnimacionPetardo = new Vector3(-7, 7, -15);
 
     private bool iniciado = false;
+    private bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
 
     //Panel Menú-Controles
     private GameObject menuControles;
@@ -113,7 +114,7 @@ public class NivelFinal0ControlTextosHistoria : MonoBehaviour {//Control Textos 
 
     void Update() {
 
-        if (iniciado && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
+        if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
             SiguienteFrase();
         }
 
@@ -139,6 +140,8 @@ public class NivelFinal0ControlTextosHistoria : MonoBehaviour {//Control Textos 
 
     //BOTÓN TEXTOS AVANZAR
     public void TextosAvanzar() {
+        if (avanzandoFrase) return;
+        avanzandoFrase = true;
         panelTextoHistoria.transform.DOScaleY(0, 0.1f).SetEase(Ease.InQuart).OnComplete(() => SiguienteFrase());
         panelTextoHistoria.GetComponent<CanvasGroup>().DOFade(0, 0.1f).SetEase(Ease.InQuart);
     }
@@ -146,6 +149,7 @@ public class NivelFinal0ControlTextosHistoria : MonoBehaviour {//Control Textos 
     //Métodos privados
     private void SiguienteFrase() {
         numFraseActual += 1;
+        avanzandoFrase = false;
         textoHistoria.text = ProcesarTextoFraseActual();
         if (textoHistoria.text != string.Empty) {
             panelTextoHistoria.transform.DOScaleY(1, 0.1f).SetEase(Ease.OutQuart);

@@ -14,6 +14,8 @@ public class ApagarMechaTheEndConZoom : MonoBehaviour
 	private GameObject mechaEncendida;
 	private ParticleSystem.EmissionModule emisionMechaEncendida;
 
+	private bool apagada;
+
 	void Start ()
 	{
 		controlCamara = GameObject.Find ("/PackCamara").GetComponent<ControlCamara> ();
@@ -37,9 +39,10 @@ public class ApagarMechaTheEndConZoom : MonoBehaviour
 
 	void OnTriggerEnter(Collider col)
 	{
-		if (col.name == "Personaje")
+		if ((col.name == "Personaje") && (!apagada))
 		{
 			StartCoroutine(ProgramarApagarMecha());
+			apagada = true;
 		}
 	}
 

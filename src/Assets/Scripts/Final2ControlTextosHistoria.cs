@@ -6,6 +6,7 @@ using DG.Tweening;
 public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 	
 	private bool iniciado;
+	private bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
 
 	
 	public Canvas canvasUI;
@@ -120,7 +121,7 @@ public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (iniciado && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
+		if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty && Input.GetButtonDown("Submit")) {
 			SiguienteFrase();
 		}
 	}
@@ -150,6 +151,8 @@ public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 	
 	// Llamado desde el panel de este script
 	public void TextosAvanzar(){
+		if (avanzandoFrase) return;
+		avanzandoFrase = true;
 		panelTextoHistoria.transform.DOScaleY(0, 0.1f).SetEase(Ease.OutQuad).OnComplete(() => SiguienteFrase());
 		panelTextoHistoria.GetComponent<CanvasGroup>().DOFade(0, 0.1f).SetEase(Ease.OutQuad);
 	}	
@@ -157,6 +160,7 @@ public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 	// Se llama desde TextosAvanzar() y desde Update()
 	private void SiguienteFrase() {
 		numFraseActual++;
+		avanzandoFrase = false;
 		textoHistoria.text = ProcesarTextoFraseActual();
 		if (textoHistoria.text != string.Empty) {
 			panelTextoHistoria.transform.DOScaleY(1, 0.1f).SetEase(Ease.InQuad);

@@ -12,6 +12,7 @@ public class NivelFinal3ControlTextosHistoria : MonoBehaviour
 
 	private float yMinPositionObjetivoControlCamaraConPanelTextoHistoria;
 	private bool iniciado;
+	private bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
     private GameObject menuControles;
     private GameObject direccionConBotones;
 	private float yInicialDireccionConBotones;
@@ -125,7 +126,7 @@ public class NivelFinal3ControlTextosHistoria : MonoBehaviour
 
 	private void Update()
 	{
-		if (iniciado && textoHistoria.text != string.Empty)
+		if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty)
 		{
 			if (Input.GetButtonDown("Submit"))
 			{
@@ -136,6 +137,8 @@ public class NivelFinal3ControlTextosHistoria : MonoBehaviour
 
 	public void TextosAvanzar() // Llamado por el botón de avanzar en el hud del móvil
 	{
+		if (avanzandoFrase) return;
+		avanzandoFrase = true;
 		panelTextoHistoria.transform.DOScaleY(0f, 0.1f).SetEase(Ease.OutQuad).OnComplete(() => {
             SiguienteFrase();
         });
@@ -145,6 +148,7 @@ public class NivelFinal3ControlTextosHistoria : MonoBehaviour
 	private void SiguienteFrase()
 	{
         numFraseActual++;
+        avanzandoFrase = false;
 
         textoHistoria.text = ProcesarTextoFraseActual();
 

@@ -14,6 +14,7 @@ public class NivelTheEndControlTextosHistoria : MonoBehaviour
 	public	GameObject explosionFinal;
 
 	private bool iniciado;
+	private bool avanzandoFrase; // el panel se esta ocultando para pasar a la siguiente frase
     private GameObject direccionConBotones;
 	private float yInicialDireccionConBotones;
 	private GameObject filtrosConBotones;
@@ -58,7 +59,7 @@ public class NivelTheEndControlTextosHistoria : MonoBehaviour
 
 	private void Update()
 	{
-		if (iniciado && textoHistoria.text != string.Empty)
+		if (iniciado && !avanzandoFrase && textoHistoria.text != string.Empty)
 		{
 			if (Input.GetButtonDown("Submit"))
 			{
@@ -89,6 +90,8 @@ public class NivelTheEndControlTextosHistoria : MonoBehaviour
 
 	public void TextosAvanzar() // Llamado por el botón de avanzar en el hud del móvil
 	{
+		if (avanzandoFrase) return;
+		avanzandoFrase = true;
 		panelTextoHistoria.transform.DOScaleY(0f, 0.1f).SetEase(Ease.OutQuad).OnComplete(() => {
             SiguienteFrase();
         });
@@ -98,6 +101,7 @@ public class NivelTheEndControlTextosHistoria : MonoBehaviour
 	private void SiguienteFrase()
 	{
         numFraseActual++;
+        avanzandoFrase = false;
 
         textoHistoria.text = ProcesarTextoFraseActual();
 
