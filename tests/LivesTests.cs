@@ -57,7 +57,7 @@ public class LivesTests
     [Fact]
     public void FreeFirecrackersStopAtFiveAndWaitUnchangedWhileAPackOfLivesIsActive()
     {
-        Juego.NuevoProceso();
+        string datos = Juego.NuevoProceso();
         Juego.Arrancar();
         PlayerPrefs.SetString("hURPG", DateTime.Now.AddHours(-1).ToString());
         ControlPetardosGratis.ActualizarEstado();
@@ -69,6 +69,13 @@ public class LivesTests
         ControlIntersitialAds.FinalizarIntersitialAdsPorFinVidas();
         ControlPetardosGratis.ActualizarEstado();
         Assert.Equal(5, ControlPetardosGratis.NumPetardosAcumulados());
+
+        ControlIntersitialAds.IniciarIntersitialAds(1);
+        Assert.Equal(5, ControlPetardosGratis.RecogerPetardosGratis()); // collected while waiting, then the app restarts
+        EngineLoop.Quit();
+        Juego.NuevoProceso(datos);
+        Juego.Arrancar();
+        Assert.Equal(0, ControlPetardosGratis.RecogerPetardosGratis());
     }
 
     [Fact]

@@ -242,6 +242,12 @@ public class MenuTests
         EngineLoop.Run(0.6f);
         Assert.False(fade.taparGestosCapasInferiores.GetComponent<BoxCollider>().enabled);
         Assert.False(fade.taparGestosCapasInferiores.activeSelf);
+
+        fade.ForzarAlphaTaparGestosCapasInferiores(-100f); // covered at once, then the scene's first fade-out
+        Assert.Equal(1f, fade.taparGestosCapasInferiores.GetComponent<Renderer>().material.color.a);
+        fade.RealizarFadeOut(0f, 0.5f);
+        EngineLoop.Run(0.25f);
+        Assert.InRange(fade.taparGestosCapasInferiores.GetComponent<Renderer>().material.color.a, 0.1f, 0.9f);
     }
 
     [Fact]

@@ -140,5 +140,9 @@ public class ProgressTests
 
         GameObject.Find("/GestorGameCenter").GetComponent<GestorGameCenter>().VerLogros();
         Assert.True(Juego.Registrado("[Social] ShowAchievementsUI"));
+
+        new GameObject("GestorGameCenter") { tag = "GestorGameCenter" }.AddComponent<GestorGameCenter>(); // a scene's own copy
+        EngineLoop.Step();
+        Assert.Same(GameObject.Find("/GestorGameCenter").GetComponent<GestorGameCenter>(), GestorGameCenter.instance);
     }
 }

@@ -7,6 +7,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        public static bool isDebugBuild { get { return false; } } // the host plays a release build
+
         public static void Log(object message) { Write(message, LogType.Log); }
 
         public static void LogWarning(object message) { Write(message, LogType.Warning); }

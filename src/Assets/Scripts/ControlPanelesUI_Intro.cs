@@ -275,7 +275,7 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
     private void Update () {
 
 
-        if (Input.GetKeyDown (KeyCode.M)) {
+        if (Debug.isDebugBuild && Input.GetKeyDown (KeyCode.M)) {
             int numVidasAntesObtenerMasPetardosPropaganda = gestorPartida.VidasActuales ();
             gestorPartida.IncrementarNumVidas (panelObtenerVidas_numVidasObtenerMasPetardosPropaganda);
             int numVidasDespuesObtenerMasPetardosPropaganda = gestorPartida.VidasActuales ();

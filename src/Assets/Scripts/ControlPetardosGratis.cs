@@ -185,6 +185,9 @@ public class ControlPetardosGratis : MonoBehaviour
 		{
 			// solo en este caso se puede limpiar horaInicioPetardosGratis, no puede quedar una fecha vieja guardada，sino evaluaria como si ya hubiera estado completo el máximo de petardos y se dará error
 			PlayerPrefs.SetString(prefPlayerStr_horaInicioPetardosGratis, string.Empty);
+			// y lo acumulado que se guardo al bloquear ya se ha recogido
+			PlayerPrefs.SetInt("ControlPetardosGratis_petardosAcumulados", 0);
+			PlayerPrefs.SetFloat("ControlPetardosGratis_progresoProximoPetardo", 0f);
 		}
 		else
 		{

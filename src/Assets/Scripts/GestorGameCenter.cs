@@ -50,7 +50,6 @@ public class GestorGameCenter : MonoBehaviour {
 	// ***
 
 	void Awake() {
-		instance = this;
 
 		// *** aviso si hay mas de 1 GestorGameCenter, para evitar dejar uno olvidado hardcodeado en el escenario
 		GameObject[] objs = GameObject.FindGameObjectsWithTag ("GestorGameCenter");
@@ -58,11 +57,13 @@ public class GestorGameCenter : MonoBehaviour {
 			Debug.Log ("..$$.. se destruye el GestorGameCenter incluido en el escenario para facilitar las pruebas ya que habia uno activo");
 			Destroy (this.gameObject);
 		} else {
+			instance = this;
 			DontDestroyOnLoad (this.gameObject);
 		}
 	}
 
 	void Start () {
+		PlayerPrefs.SetInt("ultimoAnalyticsEstrellasGameCenter", 0); // el ultimo valor es el de esta sesion
 
 		if (NoodleGPGSHandler.ShouldAutoLogin()) {
 			Social.localUser.Authenticate (ProcessAuthentication);
@@ -155,8 +156,9 @@ public class GestorGameCenter : MonoBehaviour {
 
 		// Si no esta logeado, se extrae un flag para cuando se logee mostrar los 
 		if (!Social.localUser.authenticated) {
-			Social.localUser.Authenticate (ProcessAuthentication);
 			this.toShowLeaderboards = true;
+			Social.localUser.Authenticate (ProcessAuthentication);
+			return;
 		}
 
 		// Ver la ventana de los leaderboards (records) de la cuenta del usuario
@@ -168,8 +170,9 @@ public class GestorGameCenter : MonoBehaviour {
 
 		// Si no esta logeado, se extrae un flag para cuando se logee mostrar los 
 		if (!Social.localUser.authenticated) {
-			Social.localUser.Authenticate (ProcessAuthentication);
 			this.toShowAchievements = true;
+			Social.localUser.Authenticate (ProcessAuthentication);
+			return;
 		}
 
 		// Ver la ventana de los achievements (logros) de la cuenta del usuario
@@ -331,7 +334,6 @@ public class GestorGameCenter : MonoBehaviour {
 	// Tenemos el numero de estrellas y diamantes conseguidos
 	// habria que mirar el ultimo valor guardado (para esta sesion) y lanzar el evento solo si el valor obtenido es superior
 	void AnalyticsGameCenter(int numEstrellas, int numDiamantes) {
-		PlayerPrefs.SetInt("ultimoAnalyticsEstrellasGameCenter", 0);
 
 
 

@@ -42,7 +42,9 @@ public class ControlIntersitialAds : MonoBehaviour {
 		int numPetardos = PlayerPrefs.GetInt ("numPetardosIntersitialAdsActivo", 0);
 		//comprobar si han pasado el timepo minimo para permitir mostrar el siguente interstitialAd
 		if (numPetardos > 0) {
-			PlayerPrefs.SetInt ("numPetardosIntersitialAdsActivo", numPetardos - 1);
+			if (descontarPetardo) {
+				PlayerPrefs.SetInt ("numPetardosIntersitialAdsActivo", numPetardos - 1);
+			}
 			if (Time.time < timeUltimaInterstitialAd + segundosminimaEsperaEntreInterstitialAds) {
 				permisoMostrarInterstitialAd = false;
 			}

@@ -30,7 +30,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 		{
 			Debug.LogError("*** ERROR *** El menu actual, para la seleccion de niveles, no permite acceder a GestorPartida.escenarioSel=" + GestorPartida.escenarioSel);
 			GestorPartida.escenarioSel = 3;
-			GestorPartida.nivelSel = GestorPartida.NumNivelesEscenarioSel();
+			GestorPartida.nivelSel = GestorPartida.NumNivelesEscenarioSel() - 1;
 		}
 		this.nombreEscenario.text = Idioma.Texto("SeleccionEscenario-NombreEscenario-" + GestorPartida.escenarioSel, true);
 		if (GestorPartida.tipoJuegoSel == TipoJuego.JuegoNormal)
@@ -160,7 +160,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.botonAuxFocoNiveles.TieneElFoco())
+		if (this.botonAuxFocoNiveles.TieneElFoco() && !this.irEscenaProgramado)
 		{
 			if (Input.GetButtonDown("Submit"))
 			{
@@ -451,6 +451,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 
 	private IEnumerator ProgramarIrEscena(string nombreEscena)
 	{
+		this.irEscenaProgramado = true;
 		float duracionFade = 0.5f;
 		GameObject panelFadeOut = GameObject.Find("/Canvas").transform.Find("PanelFadeInOut").gameObject;
 		panelFadeOut.SetActive(true);
@@ -524,4 +525,6 @@ public class GenerarBotonesNiveles : MonoBehaviour
 	private int numDiamantesTotales;
 
 	private GestorPartida gestorPartida;
+
+	private bool irEscenaProgramado;
 }

@@ -39,6 +39,7 @@ public class ControlFadeInOut : MonoBehaviour
     public void ForzarAlphaTaparGestosCapasInferiores(float zFadeInOut, float alphaForzado = 1)
     {
         alphaTaparGestosCapasInferiores = alphaForzado;
+        materialTaparGestosCapasInferiores.color = new Color(materialTaparGestosCapasInferiores.color.r, materialTaparGestosCapasInferiores.color.g, materialTaparGestosCapasInferiores.color.b, alphaForzado);
         MostrarFade(zFadeInOut);
     }
 

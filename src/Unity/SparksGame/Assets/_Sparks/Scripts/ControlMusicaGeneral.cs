@@ -180,6 +180,10 @@ public class ControlMusicaGeneral : MonoBehaviour
     public void FadeOut(float duracionFade)
     {
         float volumenUsuario = 1.0f;
+        if (fadeMusica != null)
+        {
+            fadeMusica.Kill(false);
+        }
         fadeMusica = GetComponent<AudioSource>().DOFade(0, duracionFade * volumenUsuario ).SetEase(Ease.Linear);
     }
 }
