@@ -121,6 +121,7 @@ public class EffectsTests
         var confeti = explosion.transform.Find("confeti").GetComponent<ParticleSystem>().main.startColor;
         Assert.Equal(ParticleSystemGradientMode.RandomColor, confeti.mode);
         Assert.Equal(colores, confeti.gradient.colorKeys.Select(k => k.color));
+        Assert.Equal(new[] { 0.25f, 0.5f, 0.75f, 1f }, confeti.gradient.colorKeys.Select(k => k.time)); // a fixed gradient's key ends its colour's band: equal bands
         Assert.False(Escena.Buscar("/Efectos/explosion").activeSelf);
     }
 

@@ -47,7 +47,7 @@ public class RecogerDiamanteExtra : MonoBehaviour {
     {
         if (col.name == "Personaje")
         {
-            skinDiamanteFinal.transform.DOKill();
+            skinVisible.transform.DOKill();
 
             thisCollider.enabled = false;
             skinVisible.SetActive(false);

@@ -10,7 +10,7 @@ public class ModificarColorConfeti : MonoBehaviour {
 		if(forzarSetColores && setColoresForzados != null && setColoresForzados.Length > 0) {
 			GradientColorKey[] colorKeys = new GradientColorKey[setColoresForzados.Length];
 			for(int i = 0; i < setColoresForzados.Length; i++) {
-				colorKeys[i] = new GradientColorKey(setColoresForzados[i], (float)i / setColoresForzados.Length);
+				colorKeys[i] = new GradientColorKey(setColoresForzados[i], (float)(i + 1) / setColoresForzados.Length);
 			}
 			Gradient degradado = new Gradient();
 			degradado.mode = GradientMode.Fixed;

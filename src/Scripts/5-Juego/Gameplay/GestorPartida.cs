@@ -299,12 +299,18 @@ Application.targetFrameRate = 60;
     
 		if(hayDatosQueCargar) {
 
+            try {
             XmlSerializer serializer = new XmlSerializer (typeof(DatosPartida));
             StringReader sr = new StringReader (LoadArchivoXML (prefijoNombreSlot + numSlotSeleccionado, extensionCargada));
             XmlReaderSettings settings = new XmlReaderSettings ();
             settings.DtdProcessing = DtdProcessing.Prohibit;
             settings.XmlResolver = null;
             datosPartida = (DatosPartida)serializer.Deserialize (XmlReader.Create (sr, settings));
+            } catch (Exception e) { // archivo dañado: se sigue con las puntuaciones vacias
+                Debug.LogError("*** ERROR *** RecuperarEstado () => no se puede leer " + file + ": " + e.Message);
+                datosPartida.puntuacionesEscenarios = this.puntuacionesEscenarios;
+                datosPartida.puntuacionesEscenariosPinyata = this.puntuacionesEscenariosPinyata;
+            }
 
             Debug.Log ("RecuperarEstado () \n" + 
                             pathDirDatos + "/" + file + "\n " +
@@ -429,13 +435,16 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 
 		StreamReader reader = File.OpenText (pathDirDatos + "/" + file);
 		string stringDevuelto;
+        try {
         if(extensionXML==".dat") {
     		stringDevuelto = DescomprimirEtiquetasXML(Decrypt (reader.ReadToEnd ()));
         } else {
             stringDevuelto = DescomprimirEtiquetasXML(reader.ReadToEnd ());
         }
+        } finally {
        
 		reader.Close ();
+        }
 		return stringDevuelto;
 	}
 
@@ -568,6 +577,8 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 
 			puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Add (puntuacionNivel);
 			NoodleFlurryHandler.firstCompleteLevel(escenarioSel, nivelSel);
+
+			GuardarEstado ();
 		} else {
             
             
@@ -762,6 +773,8 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 
 			puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Add (puntuacionNivel);
 			NoodleFlurryHandler.firstCompleteLevelPinyata(escenarioSel, nivelSel);
+
+			GuardarEstado ();
 		} else {
 			puntuacionNivel = puntuacionesEscenariosPinyata[escenarioSel] .puntuacionesNivelesPinyata[nivelSel];
 			puntuacionNivel.numIntentos = puntuacionNivel.numIntentos + 1;

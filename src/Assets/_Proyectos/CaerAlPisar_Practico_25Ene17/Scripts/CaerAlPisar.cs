@@ -16,7 +16,7 @@ public class CaerAlPisar : MonoBehaviour
 	void Update () {	
 		if (temblar)
 		{
-			transform.RotateAround(puntoContacto, ejeTemblar, Random.Range(-1, 1) * 10 * Time.deltaTime);
+			transform.RotateAround(puntoContacto, ejeTemblar, Random.Range(-1, 2) * 10 * Time.deltaTime);
 		}
 	}
 

@@ -501,6 +501,8 @@ public class ControlMenuEnergia : MonoBehaviour
             if (segundosExtra > 0)
             {
                 cuentaAtras.SetActive(false);
+                emisionMechaEncendida.enabled = true;
+                humillo.SetActive(false);
                 segundosDuraMecha += segundosExtra;
                 RestaurarMecha();
             }
