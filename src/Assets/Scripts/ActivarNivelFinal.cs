@@ -22,8 +22,7 @@ public class ActivarNivelFinal : MonoBehaviour
 		float duracionFade = 0.5f; 
 		GameObject.Find ("/Menu/PanelesUI").GetComponent<ControlPanelesUI> ().FadeInPanelFondo (1, duracionFade);
 
-		GameObject musicaGeneral = null;
-		musicaGeneral = GameObject.Find ("/Sonidos/MusicaGeneral");
+		GameObject musicaGeneral = GameObject.Find ("/Sonidos/MusicaGeneral");
 		if (musicaGeneral != null)
 		{
 			musicaGeneral.GetComponent<ControlMusicaGeneral> ().FadeOut (duracionFade);

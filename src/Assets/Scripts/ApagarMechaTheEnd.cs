@@ -22,9 +22,9 @@ public class ApagarMechaTheEnd : MonoBehaviour
 
 		StartCoroutine(ProgramarPararContadorEnergia());
 
-    	mechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida").gameObject;
+    	mechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida");
 		emisionMechaEncendida = mechaEncendida.GetComponent<ParticleSystem>().emission;
-    	humoMechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida/humo-mecha").gameObject;
+    	humoMechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida/humo-mecha");
 		emisionHumoMechaEncendida = humoMechaEncendida.GetComponent<ParticleSystem>().emission;
 
 		mechaEncendida.SetActive (true);

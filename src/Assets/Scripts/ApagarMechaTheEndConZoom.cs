@@ -30,7 +30,7 @@ public class ApagarMechaTheEndConZoom : MonoBehaviour
 			Debug.LogError("*** error *** No se encuentra el componente 'ControlPersonaje'");
 		}
 
-    	mechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida").gameObject;
+    	mechaEncendida = GameObject.Find ("/Personaje/personaje/Armature/espalda0/espalda1/cabeza/mecha1/mecha2/mecha3/mecha5/mecha-encendida");
 		emisionMechaEncendida = mechaEncendida.GetComponent<ParticleSystem>().emission;
 
 		mechaEncendida.SetActive (true);

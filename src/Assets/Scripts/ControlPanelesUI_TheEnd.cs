@@ -216,19 +216,19 @@ public class ControlPanelesUI_TheEnd : MonoBehaviour
 
     private void SonidosGUI_In ()
     {
-        GameObject gestorMonedas = GameObject.Find ("/Sonidos/GUI_In");
-        if (gestorMonedas != null)
+        GameObject sonidoGUIIn = GameObject.Find ("/Sonidos/GUI_In");
+        if (sonidoGUIIn != null)
         {
-            gestorMonedas.GetComponent<AudioSource> ().Play ();
+            sonidoGUIIn.GetComponent<AudioSource> ().Play ();
         }
     }
 
     private void SonidosGUI_Out ()
     {
-        GameObject gestorMonedas = GameObject.Find ("/Sonidos/GUI_Out");
-        if (gestorMonedas != null)
+        GameObject sonidoGUIOut = GameObject.Find ("/Sonidos/GUI_Out");
+        if (sonidoGUIOut != null)
         {
-            gestorMonedas.GetComponent<AudioSource> ().Play ();
+            sonidoGUIOut.GetComponent<AudioSource> ().Play ();
         }
     }
 }

@@ -58,7 +58,7 @@ public class Nivel0x70ControlTextosHistoria : MonoBehaviour {//Control Textos Hi
 
         gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
 
-        if (GestorPartida.tipoJuegoSel == 0) { //Tipo de juego Normal
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA) { //Tipo de juego Normal
 
             //Activar el Game object bajo ciertas condiciones
             if (gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel() || gestorPartida.DiamanteExtraRecogidoNivelSel()) {

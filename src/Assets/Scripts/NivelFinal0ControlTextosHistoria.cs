@@ -50,7 +50,7 @@ public class NivelFinal0ControlTextosHistoria : MonoBehaviour {//Control Textos 
 
         gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
 
-        if (GestorPartida.tipoJuegoSel == 0) { //Tipo de juego Normal
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA) { //Tipo de juego Normal
 
             //Activar el Game object bajo ciertas condiciones
             if (gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel() || gestorPartida.DiamanteExtraRecogidoNivelSel()) {

@@ -48,7 +48,7 @@ public class NivelFinal1ControlTextosHistoria : MonoBehaviour {
 	void Start () {
 	
 		gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
-		if ( GestorPartida.tipoJuegoSel == 0) {
+		if ( GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA) {
 			if (gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel() || gestorPartida.DiamanteExtraRecogidoNivelSel()) {
 
 				controlPanelesUI = GameObject.Find("/Menu/PanelesUI").GetComponent<ControlPanelesUI>();

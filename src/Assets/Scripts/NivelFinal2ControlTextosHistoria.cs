@@ -50,7 +50,7 @@ public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 	void Start () {
 	
 		gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
-		if ( GestorPartida.tipoJuegoSel == 0) {
+		if ( GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA) {
 			if (gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel() || gestorPartida.DiamanteExtraRecogidoNivelSel()) {
 
 				controlPanelesUI = GameObject.Find("/Menu/PanelesUI").GetComponent<ControlPanelesUI>();

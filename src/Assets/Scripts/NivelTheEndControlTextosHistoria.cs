@@ -132,8 +132,7 @@ public class NivelTheEndControlTextosHistoria : MonoBehaviour
 
 		yield return new WaitForSeconds(2f);
 
-		GameObject musicaGeneral = null;
-        musicaGeneral = GameObject.Find("/Sonidos/MusicaGeneral");
+		GameObject musicaGeneral = GameObject.Find("/Sonidos/MusicaGeneral");
 		if (musicaGeneral != null)
 		{
 			musicaGeneral.GetComponent<ControlMusicaGeneral>().FadeOut(1.5f);
