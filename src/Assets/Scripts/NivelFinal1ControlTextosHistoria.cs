@@ -140,7 +140,6 @@ public class NivelFinal1ControlTextosHistoria : MonoBehaviour {
 				iniciado = true;
 			}
 		}
-		yield break;
 	}
 	
 	

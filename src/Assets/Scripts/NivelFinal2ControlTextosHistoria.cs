@@ -144,7 +144,6 @@ public class NivelFinal2ControlTextosHistoria : MonoBehaviour {
 				iniciado = true;
 			}
 		}
-		yield break;
 	}
 	
 	
