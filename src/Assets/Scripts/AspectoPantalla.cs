@@ -15,7 +15,7 @@ public class AspectoPantalla : MonoBehaviour
 	// pasar de un tamaño en coordenadas reales de pixel a un tamaño relativo al editor (anchoPantallaEditor x altoPantallaEditor)
 	public static float FactorConversionEscala ()
 	{
-		return (Screen.width * altoPantallaEditor / (float)anchoPantallaEditor) / Screen.height;;
+		return (Screen.width * altoPantallaEditor / (float)anchoPantallaEditor) / Screen.height;
 	}
 
 	// factor de ampliación vertical para relativos al ancho
@@ -100,11 +100,11 @@ public class AspectoPantalla : MonoBehaviour
 		float pantallaCm;
 		if (Screen.dpi > 1)
 		{
-			pantallaCm = ((float)Screen.height / Screen.dpi)*2.54f;
+			pantallaCm = (Screen.height / Screen.dpi)*2.54f;
 		}
 		else
 		{
-			pantallaCm = (float)14;
+			pantallaCm = 14f;
 		}
 
 		return pantallaCm;
@@ -122,7 +122,7 @@ public class AspectoPantalla : MonoBehaviour
 			{
 				tipoDispositivo = TipoDispositivo.Grande;
 
-				if (Mathf.Abs((float)Screen.width / (float)Screen.height - (4f/3f)) < 0.05f)
+				if (Mathf.Abs((float)Screen.width / Screen.height - (4f/3f)) < 0.05f)
 				{
 					tipoDispositivo = TipoDispositivo.Grande4_3;
 				}
@@ -134,8 +134,6 @@ public class AspectoPantalla : MonoBehaviour
 
 	public static bool iPhoneX()
 	{
-		bool esPhoneX = false;
-		
-		return esPhoneX;
+		return false;
 	}
 }

@@ -87,7 +87,7 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 		mostrarFPS.isOn = PlayerPrefs.GetInt("mostrarFPS", 0)==1;
 
 		// Checks de qué filtros de color aparecen visibles en el inventario del personaje
-		if(GestorPartida.tipoJuegoSel!=1){
+		if(GestorPartida.tipoJuegoSel!=GestorPartida.LVL_TIPO_PINYATA){
 			filtroArribaInventario.isOn  = PlayerPrefs.GetInt("filtroArribaEnInventario", 0)==1;
 			filtroAbajoInventario.isOn  = PlayerPrefs.GetInt("filtroAbajoEnInventario", 0)==1;
 			filtroDerechaInventario.isOn  = PlayerPrefs.GetInt("filtroDerechaEnInventario", 0)==1;
@@ -102,7 +102,7 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 		numerosNivelesValidos.text = "[0-"+(GestorPartida.NumNivelesEscenarioSel()-1)+"]";
 
 		// Volumen de MusicaGeneral
-		volumenMusica.value = (float)PlayerPrefs.GetInt("volumenMusica", 100);
+		volumenMusica.value = PlayerPrefs.GetInt("volumenMusica", 100);
 
         // Num vidas a las que vuelve el jugador cuando el número de vidas llega a cero
         numVidasResetPartida.text = PlayerPrefs.GetInt("numVidasResetPartida", 30).ToString();
@@ -250,7 +250,7 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 
 	public void ActualizarFiltroArribaInventario(){
 		
-		if(GestorPartida.tipoJuegoSel!=1){
+		if(GestorPartida.tipoJuegoSel!=GestorPartida.LVL_TIPO_PINYATA){
 			if(filtroArribaInventario.isOn){
 				PlayerPrefs.SetInt("filtroArribaEnInventario", 1);
 			}else{
@@ -271,7 +271,7 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 
 	public void ActualizarFiltroAbajoInventario(){
 
-		if(GestorPartida.tipoJuegoSel!=1){
+		if(GestorPartida.tipoJuegoSel!=GestorPartida.LVL_TIPO_PINYATA){
 			if(filtroAbajoInventario.isOn){
 				PlayerPrefs.SetInt("filtroAbajoEnInventario", 1);
 			}else{
@@ -292,7 +292,7 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 
 	public void ActualizarFiltroDerechaInventario(){
 		
-		if(GestorPartida.tipoJuegoSel!=1){
+		if(GestorPartida.tipoJuegoSel!=GestorPartida.LVL_TIPO_PINYATA){
 			if(filtroDerechaInventario.isOn){
 				PlayerPrefs.SetInt("filtroDerechaEnInventario", 1);
 			}else{
@@ -336,8 +336,6 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 		// Cargar la escena que interese dependiendo del estado actual de la partida al finalizar el nivel
 		yield return new WaitForSeconds(duracionFade);
 		UnityEngine.SceneManagement.SceneManager.LoadScene(nombreEscena); 
-		
-		yield break;
 	}
 
 
@@ -433,8 +431,6 @@ public class ControlMenuHerramientasDesarrollo : MonoBehaviour {
 		// Cargar la escena que interese dependiendo del estado actual de la partida al finalizar el nivel
 		yield return new WaitForSeconds(duracionFade);
 		controlCargaNiveles.CargarNivelActual();
-		
-		yield break;
 	}
 
 

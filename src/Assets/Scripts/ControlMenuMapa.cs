@@ -68,10 +68,10 @@ public class ControlMenuMapa : MonoBehaviour {
 
 	private float CalcularFactorCorreccionSegunPulgadasDispositivo(){
 		
-		float diagonalDispositivoPulgadasm = Mathf.Sqrt(Mathf.Pow(((float)Screen.width) / ((float)Screen.dpi), 2f) + Mathf.Pow(((float)Screen.height) / ((float)Screen.dpi), 2f));
+		float diagonalDispositivoPulgadas = Mathf.Sqrt(Mathf.Pow(Screen.width / Screen.dpi, 2f) + Mathf.Pow(Screen.height / Screen.dpi, 2f));
 		
 		// Factor que saldrá en un rango entre [0.0 - 1.0]
-		return Mathf.Max(Mathf.Min((diagonalDispositivoPulgadasm - 6f)/3.5f, 1f), 0f);
+		return Mathf.Max(Mathf.Min((diagonalDispositivoPulgadas - 6f)/3.5f, 1f), 0f);
 	}
 
 	// Use this for initialization
@@ -132,7 +132,7 @@ public class ControlMenuMapa : MonoBehaviour {
 			escenario.GetComponent<TapGesture>().Tapped += TappedHandler;
 		}
 
-		factorConversionEscala = (float)Screen.width*(float)altoPantallaEditor/(float)anchoPantallaEditor/(float)Screen.height;
+		factorConversionEscala = (float)Screen.width*altoPantallaEditor/anchoPantallaEditor/Screen.height;
 	}
 
 
@@ -419,8 +419,6 @@ public class ControlMenuMapa : MonoBehaviour {
 
 		NoodleBackHandler.backHandlerInstance.backEnabled = true;
 		UnityEngine.SceneManagement.SceneManager.LoadScene(nombreEscena);
-		
-		yield break;
 	}
 	
 }

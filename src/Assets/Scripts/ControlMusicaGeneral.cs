@@ -103,7 +103,7 @@ public class ControlMusicaGeneral : MonoBehaviour
             fadeMusica.Kill(false);
         }
 
-        if (GestorPartida.tipoJuegoSel == GestorPartida.TipoJuego.PersonalizadoHistoria)
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA)
         {
             GetComponent<AudioSource>().clip = musicaMenus;
             volumenReferenciaMusicaActual = volumenMenus;
@@ -179,11 +179,10 @@ public class ControlMusicaGeneral : MonoBehaviour
 
     public void FadeOut(float duracionFade)
     {
-        float volumenUsuario = 1.0f;
         if (fadeMusica != null)
         {
             fadeMusica.Kill(false);
         }
-        fadeMusica = GetComponent<AudioSource>().DOFade(0, duracionFade * volumenUsuario ).SetEase(Ease.Linear);
+        fadeMusica = GetComponent<AudioSource>().DOFade(0, duracionFade).SetEase(Ease.Linear);
     }
 }

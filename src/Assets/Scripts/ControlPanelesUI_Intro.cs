@@ -134,8 +134,7 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
         panelFondoPanelPregunta.GetComponent<CanvasGroup> ().alpha = 0f;
 
         //locale el controlMusicaGeneral y lanzar musica:
-        GameObject gameObjectAux = null;
-        gameObjectAux = GameObject.Find ("/Sonidos/MusicaGeneral");
+        GameObject gameObjectAux = GameObject.Find ("/Sonidos/MusicaGeneral");
         if (gameObjectAux != null) {
             controlMusicaGeneral = gameObjectAux.GetComponent<ControlMusicaGeneral> ();
             controlMusicaGeneral.PlayMusicaHome ();
@@ -716,11 +715,11 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
 
     private void ActualizarTextoPrecioBotonInfinitosPanelObtenerVidas () {
 
-        string preciouIaps = NoodleIAPHandler.instance.InfiniteLivesPrice ();
-        if (preciouIaps == string.Empty) {
+        string precioIap = NoodleIAPHandler.instance.InfiniteLivesPrice ();
+        if (precioIap == string.Empty) {
             panelObtenerVidas_precioBotonInfinitos.text = Idioma.Texto ("PanelObtenerVidas-PrecioBotonInfinitos-SinPrecio");
         } else {
-            panelObtenerVidas_precioBotonInfinitos.text = preciouIaps;
+            panelObtenerVidas_precioBotonInfinitos.text = precioIap;
         }
 
     }
@@ -1821,16 +1820,14 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
 
 
     private void SonidosGUI_In () {
-        GameObject auxSonidoGUI_In = null;
-        auxSonidoGUI_In = GameObject.Find ("/Sonidos/GUI_In");
+        GameObject auxSonidoGUI_In = GameObject.Find ("/Sonidos/GUI_In");
         if (auxSonidoGUI_In != null) {
             auxSonidoGUI_In.GetComponent<AudioSource> ().Play ();
         }
     }
 
     private void SonidosGUI_Out () {
-        GameObject auxSonidoGUI_Out = null;
-        auxSonidoGUI_Out = GameObject.Find ("/Sonidos/GUI_Out");
+        GameObject auxSonidoGUI_Out = GameObject.Find ("/Sonidos/GUI_Out");
         if (auxSonidoGUI_Out != null) {
             auxSonidoGUI_Out.GetComponent<AudioSource> ().Play ();
         }
@@ -1849,8 +1846,7 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
             pulsadoBotonPlay = true;
 
 
-            GameObject auxSonidoGUI_In = null;
-            auxSonidoGUI_In = GameObject.Find ("/Sonidos/GUI_In");
+            GameObject auxSonidoGUI_In = GameObject.Find ("/Sonidos/GUI_In");
             if (auxSonidoGUI_In != null) {
                 auxSonidoGUI_In.GetComponent<AudioSource> ().Play ();
             }
@@ -1868,8 +1864,7 @@ public class ControlPanelesUI_Intro : MonoBehaviour {
 
         float duracionFade = 0.5f;
 
-        GameObject musicaGeneral = null;
-        musicaGeneral = GameObject.Find ("/Sonidos/MusicaGeneral");
+        GameObject musicaGeneral = GameObject.Find ("/Sonidos/MusicaGeneral");
 
         FadeInPanelFondo (1f, duracionFade);
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class ControlPetardosGratis : MonoBehaviour
 {	
 	
-	static int segundosGenetarPetardo = 5 * 60; //	cada 5 minutos -->	5*60
+	static int segundosGenerarPetardo = 5 * 60; //	cada 5 minutos -->	5*60
 	static int maxPetardosAcumulados = 5;
 	
 	const string prefPlayerStr_horaInicioPetardosGratis = "hURPG";
@@ -111,7 +111,7 @@ public class ControlPetardosGratis : MonoBehaviour
 			{
 				// se esta desbloqueando la generacion de petardos gratis，inmediato
 				
-				horaInicioPetardosGratis = System.DateTime.Now.AddSeconds (-(petardosAcumulados +  System.Math.Max(progresoProximoPetardo, 0f)) * segundosGenetarPetardo);
+				horaInicioPetardosGratis = System.DateTime.Now.AddSeconds (-(petardosAcumulados +  System.Math.Max(progresoProximoPetardo, 0f)) * segundosGenerarPetardo);
 				
 				PlayerPrefs.SetString(prefPlayerStr_horaInicioPetardosGratis, horaInicioPetardosGratis.ToString());
 				
@@ -128,11 +128,11 @@ public class ControlPetardosGratis : MonoBehaviour
 		System.TimeSpan tiempoTranscurridoDesdeInicio = System.DateTime.Now - horaInicioPetardosGratis;
 		
 		
-		if (tiempoTranscurridoDesdeInicio.TotalSeconds < segundosGenetarPetardo * maxPetardosAcumulados)
+		if (tiempoTranscurridoDesdeInicio.TotalSeconds < segundosGenerarPetardo * maxPetardosAcumulados)
 		{
 			// Calcula cuantos petardos se han acumulado desde el inicio, y a que % de progreso hacia el siguiebte se está esperando
-			petardosAcumulados = (int)System.Math.Floor (tiempoTranscurridoDesdeInicio.TotalSeconds / segundosGenetarPetardo);
-			progresoProximoPetardo = (float)((tiempoTranscurridoDesdeInicio.TotalSeconds % segundosGenetarPetardo) / segundosGenetarPetardo); // mod
+			petardosAcumulados = (int)System.Math.Floor (tiempoTranscurridoDesdeInicio.TotalSeconds / segundosGenerarPetardo);
+			progresoProximoPetardo = (float)((tiempoTranscurridoDesdeInicio.TotalSeconds % segundosGenerarPetardo) / segundosGenerarPetardo); // mod
 			
 		}
 		else

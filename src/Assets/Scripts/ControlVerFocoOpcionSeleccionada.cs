@@ -54,9 +54,7 @@ public class ControlVerFocoOpcionSeleccionada : MonoBehaviour
 	
 	public bool AplicarAspectoMFi()
 	{
-		bool resultado = false;
-	
-		return resultado;
+		return false;
 	}
 	
 	

@@ -10,10 +10,10 @@ public class GenerarBotonesNiveles : MonoBehaviour
 {
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.Find("/Sonidos/MusicaGeneral");
-		if (gameObject != null)
+		GameObject musicaGeneral = GameObject.Find("/Sonidos/MusicaGeneral");
+		if (musicaGeneral != null)
 		{
-			this.controlMusicaGeneral = gameObject.GetComponent<ControlMusicaGeneral>();
+			this.controlMusicaGeneral = musicaGeneral.GetComponent<ControlMusicaGeneral>();
 		}
 		this.textoTotalEstrellas.text = string.Empty;
 		this.textoTotalDiamantes.text = string.Empty;
@@ -23,7 +23,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 	private void Start()
 	{
 		Debug.Log("Push X from Level Select");
-		NoodleBackHandler.backHandlerInstance.PushToBackStack(new NoodleBackHandler.BackDelegate(this.IrHome));
+		NoodleBackHandler.backHandlerInstance.PushToBackStack(this.IrHome);
 		NoodleBackHandler.backHandlerInstance.backEnabled = true;
 		this.gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
 		if (GestorPartida.escenarioSel > 3)
@@ -33,7 +33,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 			GestorPartida.nivelSel = GestorPartida.NumNivelesEscenarioSel() - 1;
 		}
 		this.nombreEscenario.text = Idioma.Texto("SeleccionEscenario-NombreEscenario-" + GestorPartida.escenarioSel, true);
-		if (GestorPartida.tipoJuegoSel == TipoJuego.JuegoNormal)
+		if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA)
 		{
 			this.puntuacionesNiveles = this.gestorPartida.PuntuacionesNivelesEscenarioSel();
 			this.animatorZoomSeleccionBoton = new Animator[GestorPartida.NumNivelesEscenarioSel()];
@@ -79,20 +79,8 @@ public class GenerarBotonesNiveles : MonoBehaviour
 				this.numEstrellasTotales -= 3;
 				this.numDiamantesTotales--;
 			}
-			this.textoTotalEstrellas.text = string.Concat(new object[]
-			{
-				this.numEstrellasConseguidas,
-				" / <color=#ffffff80>",
-				this.numEstrellasTotales,
-				"</color>"
-			});
-			this.textoTotalDiamantes.text = string.Concat(new object[]
-			{
-				this.numDiamantesConseguidos,
-				" / <color=#ffffff80>",
-				this.numDiamantesTotales,
-				"</color>"
-			});
+			this.textoTotalEstrellas.text = this.numEstrellasConseguidas + " / <color=#ffffff80>" + this.numEstrellasTotales + "</color>";
+			this.textoTotalDiamantes.text = this.numDiamantesConseguidos + " / <color=#ffffff80>" + this.numDiamantesTotales + "</color>";
 			if (this.gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel())
 			{
 				this.progresoDiamentes.SetActive(false);
@@ -103,7 +91,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 				this.contentPanel.GetComponent<HorizontalLayoutGroup>().spacing = 35f;
 			}
 		}
-		if (GestorPartida.tipoJuegoSel == TipoJuego.JuegoPinyata)
+		if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA)
 		{
 			this.puntuacionesNivelesPinyata = this.gestorPartida.PuntuacionesNivelesPinyataEscenarioSel();
 			this.animatorZoomSeleccionBoton = new Animator[GestorPartida.NumNivelesEscenarioSel()];
@@ -145,7 +133,7 @@ public class GenerarBotonesNiveles : MonoBehaviour
 
 	private void PosicionarMenuEnNivelSel(float duracionTween = 0.75f)
 	{
-		float num = (float)GestorPartida.nivelSel / (float)(GestorPartida.NumNivelesEscenarioSel() - 1);
+		float posicionNivelSel = (float)GestorPartida.nivelSel / (GestorPartida.NumNivelesEscenarioSel() - 1);
 		if (this.sequenceIrEscenarioDestino != null)
 		{
 			this.sequenceIrEscenarioDestino.Kill(false);
@@ -154,8 +142,8 @@ public class GenerarBotonesNiveles : MonoBehaviour
 		this.sequenceIrEscenarioDestino.Append(DOTween.To(() => this.scrollRect.horizontalNormalizedPosition, delegate(float x)
 		{
 			this.scrollRect.horizontalNormalizedPosition = x;
-		}, num, duracionTween).SetEase(Ease.OutQuad));
-		this.sequenceIrEscenarioDestino.Play<Sequence>();
+		}, posicionNivelSel, duracionTween).SetEase(Ease.OutQuad));
+		this.sequenceIrEscenarioDestino.Play();
 	}
 
 	private void Update()
@@ -222,212 +210,212 @@ public class GenerarBotonesNiveles : MonoBehaviour
 		{
 			this.primerNivelSinCompletarObjetivos = nNivel;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabBotonNivel);
-		gameObject.transform.SetParent(this.contentPanel, false);
-		this.animatorZoomSeleccionBoton[nNivel] = gameObject.GetComponentInChildren<Animator>();
-		InfoBotonNivel component = gameObject.GetComponent<InfoBotonNivel>();
-		component.numNivelSelBoton = nNivel;
+		GameObject botonNivel = Instantiate(this.prefabBotonNivel);
+		botonNivel.transform.SetParent(this.contentPanel, false);
+		this.animatorZoomSeleccionBoton[nNivel] = botonNivel.GetComponentInChildren<Animator>();
+		InfoBotonNivel infoBotonNivel = botonNivel.GetComponent<InfoBotonNivel>();
+		infoBotonNivel.numNivelSelBoton = nNivel;
 		Sprite sprite = Resources.Load<Sprite>("Menus/IconosNiveles/" + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel));
 		if (sprite != null)
 		{
-			component.imagenNivel.GetComponent<Image>().sprite = sprite;
+			infoBotonNivel.imagenNivel.GetComponent<Image>().sprite = sprite;
 		}
 		else
 		{
-			component.nombreEscenaUnity.gameObject.SetActive(true);
+			infoBotonNivel.nombreEscenaUnity.gameObject.SetActive(true);
 			Debug.LogError("*** Error *** No se encuentra el icono en Resources/Menus/IconosNiveles/" + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel));
 		}
-		component.numNivelVeUsuario.text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
-		component.nombreEscenaUnity.text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
+		infoBotonNivel.numNivelVeUsuario.text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
+		infoBotonNivel.nombreEscenaUnity.text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
 		if (nNivel < this.puntuacionesNiveles.Count)
 		{
-			component.nuevoNivel.SetActive(false);
+			infoBotonNivel.nuevoNivel.SetActive(false);
 			if (this.puntuacionesNiveles[nNivel].mejorTiempo < 0f)
 			{
-				component.mejorTiempo.text = string.Empty;
-				component.iconoReloj.SetActive(false);
+				infoBotonNivel.mejorTiempo.text = string.Empty;
+				infoBotonNivel.iconoReloj.SetActive(false);
 			}
 			else
 			{
-				component.mejorTiempo.text = this.puntuacionesNiveles[nNivel].mejorTiempo.ToString("0.0") + Idioma.Texto("PanelNiveles-segundos", true);
+				infoBotonNivel.mejorTiempo.text = this.puntuacionesNiveles[nNivel].mejorTiempo.ToString("0.0") + Idioma.Texto("PanelNiveles-segundos", true);
 				if (this.puntuacionesNiveles[nNivel].mejorTiempo >= 10f)
 				{
-					component.mejorTiempo.rectTransform.Translate(-10f, 0f, 0f);
-					component.iconoReloj.transform.Translate(-10f, 0f, 0f);
+					infoBotonNivel.mejorTiempo.rectTransform.Translate(-10f, 0f, 0f);
+					infoBotonNivel.iconoReloj.transform.Translate(-10f, 0f, 0f);
 				}
 			}
-			component.numIntentos.text = "Intentos:" + this.puntuacionesNiveles[nNivel].numIntentos.ToString();
-			component.numMuertes.text = "Muertes:" + this.puntuacionesNiveles[nNivel].numMuertes.ToString();
+			infoBotonNivel.numIntentos.text = "Intentos:" + this.puntuacionesNiveles[nNivel].numIntentos.ToString();
+			infoBotonNivel.numMuertes.text = "Muertes:" + this.puntuacionesNiveles[nNivel].numMuertes.ToString();
 			if (this.puntuacionesNiveles[nNivel].mejorTiempo < 0f)
 			{
-				component.medallaBronceVacia.SetActive(false);
-				component.medallaBronce.SetActive(false);
-				component.medallaPlataVacia.SetActive(false);
-				component.medallaPlata.SetActive(false);
-				component.medallaHonorVacia.SetActive(false);
-				component.medallaHonor.SetActive(false);
-				component.diamanteExtra.SetActive(false);
-				component.minimoParaMedallaHonor.text = string.Empty;
-				component.medallaEnUnIntento.SetActive(false);
-				component.medallaEnUnIntentoVacia.SetActive(false);
-				component.literalMedallaEnUnIntento.text = string.Empty;
+				infoBotonNivel.medallaBronceVacia.SetActive(false);
+				infoBotonNivel.medallaBronce.SetActive(false);
+				infoBotonNivel.medallaPlataVacia.SetActive(false);
+				infoBotonNivel.medallaPlata.SetActive(false);
+				infoBotonNivel.medallaHonorVacia.SetActive(false);
+				infoBotonNivel.medallaHonor.SetActive(false);
+				infoBotonNivel.diamanteExtra.SetActive(false);
+				infoBotonNivel.minimoParaMedallaHonor.text = string.Empty;
+				infoBotonNivel.medallaEnUnIntento.SetActive(false);
+				infoBotonNivel.medallaEnUnIntentoVacia.SetActive(false);
+				infoBotonNivel.literalMedallaEnUnIntento.text = string.Empty;
 			}
 			else
 			{
-				component.medallaBronce.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaBronce);
-				component.medallaBronceVacia.SetActive(!component.medallaBronce.activeInHierarchy);
-				if (component.medallaBronce.activeSelf)
+				infoBotonNivel.medallaBronce.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaBronce);
+				infoBotonNivel.medallaBronceVacia.SetActive(!infoBotonNivel.medallaBronce.activeInHierarchy);
+				if (infoBotonNivel.medallaBronce.activeSelf)
 				{
 					this.numEstrellasConseguidas++;
 				}
-				component.medallaPlata.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaPlata);
-				component.medallaPlataVacia.SetActive(!component.medallaPlata.activeInHierarchy);
-				if (component.medallaPlata.activeSelf)
+				infoBotonNivel.medallaPlata.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaPlata);
+				infoBotonNivel.medallaPlataVacia.SetActive(!infoBotonNivel.medallaPlata.activeInHierarchy);
+				if (infoBotonNivel.medallaPlata.activeSelf)
 				{
 					this.numEstrellasConseguidas++;
 				}
-				component.medallaHonor.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaHonor);
-				component.medallaHonorVacia.SetActive(!component.medallaHonor.activeInHierarchy);
-				if (component.medallaHonor.activeSelf)
+				infoBotonNivel.medallaHonor.SetActive(this.puntuacionesNiveles[nNivel].mejorTiempo <= this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaHonor);
+				infoBotonNivel.medallaHonorVacia.SetActive(!infoBotonNivel.medallaHonor.activeInHierarchy);
+				if (infoBotonNivel.medallaHonor.activeSelf)
 				{
 					this.numEstrellasConseguidas++;
-					component.diamanteLleno.SetActive(this.puntuacionesNiveles[nNivel].numIntentoDiamanteExtraRecogido > 0);
-					component.diamanteBloqueado.SetActive(false);
-					if (component.diamanteLleno.activeSelf)
+					infoBotonNivel.diamanteLleno.SetActive(this.puntuacionesNiveles[nNivel].numIntentoDiamanteExtraRecogido > 0);
+					infoBotonNivel.diamanteBloqueado.SetActive(false);
+					if (infoBotonNivel.diamanteLleno.activeSelf)
 					{
-						component.diamanteVacio.SetActive(false);
+						infoBotonNivel.diamanteVacio.SetActive(false);
 						this.numDiamantesConseguidos++;
 					}
 				}
 				else
 				{
-					component.diamanteLleno.SetActive(false);
+					infoBotonNivel.diamanteLleno.SetActive(false);
 				}
 				if (this.gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel())
 				{
-					component.diamanteExtra.SetActive(false);
-					component.medallas.anchoredPosition = new Vector2(0f, component.medallas.anchoredPosition.y);
+					infoBotonNivel.diamanteExtra.SetActive(false);
+					infoBotonNivel.medallas.anchoredPosition = new Vector2(0f, infoBotonNivel.medallas.anchoredPosition.y);
 				}
 				if (this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaHonor < 0f)
 				{
-					component.minimoParaMedallaHonor.text = string.Empty;
+					infoBotonNivel.minimoParaMedallaHonor.text = string.Empty;
 				}
 				else
 				{
-					component.minimoParaMedallaHonor.text = Idioma.Texto("PanelNiveles-PrevioMinimoTiempoObtenerMedallaHonor", true) + "\n" + this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaHonor.ToString("0.0") + " " + Idioma.Texto("PanelNiveles-segundos", true);
+					infoBotonNivel.minimoParaMedallaHonor.text = Idioma.Texto("PanelNiveles-PrevioMinimoTiempoObtenerMedallaHonor", true) + "\n" + this.puntuacionesNiveles[nNivel].minimoTiempoObtenerMedallaHonor.ToString("0.0") + " " + Idioma.Texto("PanelNiveles-segundos", true);
 				}
-				component.medallaEnUnIntento.SetActive(this.puntuacionesNiveles[nNivel].numIntentoPrimeraVezEnUnIntento > 0);
-				component.medallaEnUnIntentoVacia.SetActive(!component.medallaEnUnIntento.activeInHierarchy);
-				component.literalMedallaEnUnIntento.text = Idioma.Texto("PanelNiveles-EnUnIntento", true);
+				infoBotonNivel.medallaEnUnIntento.SetActive(this.puntuacionesNiveles[nNivel].numIntentoPrimeraVezEnUnIntento > 0);
+				infoBotonNivel.medallaEnUnIntentoVacia.SetActive(!infoBotonNivel.medallaEnUnIntento.activeInHierarchy);
+				infoBotonNivel.literalMedallaEnUnIntento.text = Idioma.Texto("PanelNiveles-EnUnIntento", true);
 			}
 		}
 		else
 		{
-			component.mejorTiempo.text = string.Empty;
-			component.iconoReloj.SetActive(false);
-			component.numIntentos.text = string.Empty;
-			component.numMuertes.text = string.Empty;
-			component.medallaBronce.SetActive(false);
-			component.medallaBronceVacia.SetActive(false);
-			component.medallaPlata.SetActive(false);
-			component.medallaPlataVacia.SetActive(false);
-			component.medallaHonor.SetActive(false);
-			component.medallaHonorVacia.SetActive(false);
-			component.diamanteExtra.SetActive(false);
-			component.minimoParaMedallaHonor.text = string.Empty;
-			component.medallaEnUnIntento.SetActive(false);
-			component.medallaEnUnIntentoVacia.SetActive(false);
-			component.literalMedallaEnUnIntento.text = string.Empty;
+			infoBotonNivel.mejorTiempo.text = string.Empty;
+			infoBotonNivel.iconoReloj.SetActive(false);
+			infoBotonNivel.numIntentos.text = string.Empty;
+			infoBotonNivel.numMuertes.text = string.Empty;
+			infoBotonNivel.medallaBronce.SetActive(false);
+			infoBotonNivel.medallaBronceVacia.SetActive(false);
+			infoBotonNivel.medallaPlata.SetActive(false);
+			infoBotonNivel.medallaPlataVacia.SetActive(false);
+			infoBotonNivel.medallaHonor.SetActive(false);
+			infoBotonNivel.medallaHonorVacia.SetActive(false);
+			infoBotonNivel.diamanteExtra.SetActive(false);
+			infoBotonNivel.minimoParaMedallaHonor.text = string.Empty;
+			infoBotonNivel.medallaEnUnIntento.SetActive(false);
+			infoBotonNivel.medallaEnUnIntentoVacia.SetActive(false);
+			infoBotonNivel.literalMedallaEnUnIntento.text = string.Empty;
 		}
 	}
 
 	private void GenerarBotonNivelPinyata(int nNivel)
 	{
 		this.ultimoNivelSinBloquear = nNivel;
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabBotonNivel);
-		gameObject.transform.SetParent(this.contentPanel, false);
-		this.animatorZoomSeleccionBoton[nNivel] = gameObject.GetComponentInChildren<Animator>();
-		InfoBotonNivel component = gameObject.GetComponent<InfoBotonNivel>();
-		component.numNivelSelBoton = nNivel;
+		GameObject botonNivel = Instantiate(this.prefabBotonNivel);
+		botonNivel.transform.SetParent(this.contentPanel, false);
+		this.animatorZoomSeleccionBoton[nNivel] = botonNivel.GetComponentInChildren<Animator>();
+		InfoBotonNivel infoBotonNivel = botonNivel.GetComponent<InfoBotonNivel>();
+		infoBotonNivel.numNivelSelBoton = nNivel;
 		Sprite sprite = Resources.Load<Sprite>("Menus/IconosNiveles/" + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel));
 		if (sprite != null)
 		{
-			component.imagenNivel.GetComponent<Image>().sprite = sprite;
+			infoBotonNivel.imagenNivel.GetComponent<Image>().sprite = sprite;
 		}
 		else
 		{
-			component.nombreEscenaUnity.gameObject.SetActive(true);
+			infoBotonNivel.nombreEscenaUnity.gameObject.SetActive(true);
 			Debug.LogError("*** Error *** No se encuentra el icono en Resources/Menus/IconosNiveles/" + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel));
 		}
-		component.numNivelVeUsuario.text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
-		component.nombreEscenaUnity.text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
+		infoBotonNivel.numNivelVeUsuario.text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
+		infoBotonNivel.nombreEscenaUnity.text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
 		if (nNivel < this.puntuacionesNivelesPinyata.Count)
 		{
-			component.nuevoNivel.SetActive(false);
+			infoBotonNivel.nuevoNivel.SetActive(false);
 			if (this.puntuacionesNivelesPinyata[nNivel].mejorTiempo < 0f)
 			{
-				component.mejorTiempo.text = string.Empty;
-				component.iconoReloj.SetActive(false);
+				infoBotonNivel.mejorTiempo.text = string.Empty;
+				infoBotonNivel.iconoReloj.SetActive(false);
 			}
 			else
 			{
-				component.mejorTiempo.text = this.puntuacionesNivelesPinyata[nNivel].mejorTiempo.ToString("0.0") + Idioma.Texto("PanelNiveles-segundos", true);
+				infoBotonNivel.mejorTiempo.text = this.puntuacionesNivelesPinyata[nNivel].mejorTiempo.ToString("0.0") + Idioma.Texto("PanelNiveles-segundos", true);
 				if (this.puntuacionesNivelesPinyata[nNivel].mejorTiempo >= 10f)
 				{
-					component.mejorTiempo.rectTransform.Translate(-10f, 0f, 0f);
-					component.iconoReloj.transform.Translate(-10f, 0f, 0f);
+					infoBotonNivel.mejorTiempo.rectTransform.Translate(-10f, 0f, 0f);
+					infoBotonNivel.iconoReloj.transform.Translate(-10f, 0f, 0f);
 				}
-				component.mejorTiempo.gameObject.SetActive(true);
-				component.iconoReloj.SetActive(true);
+				infoBotonNivel.mejorTiempo.gameObject.SetActive(true);
+				infoBotonNivel.iconoReloj.SetActive(true);
 			}
-			component.numIntentos.text = "Intentos:" + this.puntuacionesNivelesPinyata[nNivel].numIntentos.ToString();
-			component.numMuertes.text = "Muertes:" + this.puntuacionesNivelesPinyata[nNivel].numMuertes.ToString();
-			component.medallaBronceVacia.SetActive(false);
-			component.medallaBronce.SetActive(false);
-			component.medallaPlataVacia.SetActive(false);
-			component.medallaPlata.SetActive(false);
-			component.medallaHonorVacia.SetActive(false);
-			component.medallaHonor.SetActive(false);
-			component.diamanteExtra.SetActive(false);
-			component.minimoParaMedallaHonor.text = string.Empty;
-			component.medallaEnUnIntento.SetActive(false);
-			component.medallaEnUnIntentoVacia.SetActive(false);
-			component.literalMedallaEnUnIntento.text = string.Empty;
+			infoBotonNivel.numIntentos.text = "Intentos:" + this.puntuacionesNivelesPinyata[nNivel].numIntentos.ToString();
+			infoBotonNivel.numMuertes.text = "Muertes:" + this.puntuacionesNivelesPinyata[nNivel].numMuertes.ToString();
+			infoBotonNivel.medallaBronceVacia.SetActive(false);
+			infoBotonNivel.medallaBronce.SetActive(false);
+			infoBotonNivel.medallaPlataVacia.SetActive(false);
+			infoBotonNivel.medallaPlata.SetActive(false);
+			infoBotonNivel.medallaHonorVacia.SetActive(false);
+			infoBotonNivel.medallaHonor.SetActive(false);
+			infoBotonNivel.diamanteExtra.SetActive(false);
+			infoBotonNivel.minimoParaMedallaHonor.text = string.Empty;
+			infoBotonNivel.medallaEnUnIntento.SetActive(false);
+			infoBotonNivel.medallaEnUnIntentoVacia.SetActive(false);
+			infoBotonNivel.literalMedallaEnUnIntento.text = string.Empty;
 		}
 		else
 		{
-			component.mejorTiempo.text = string.Empty;
-			component.iconoReloj.SetActive(false);
-			component.numIntentos.text = string.Empty;
-			component.numMuertes.text = string.Empty;
-			component.medallaBronce.SetActive(false);
-			component.medallaBronceVacia.SetActive(false);
-			component.medallaPlata.SetActive(false);
-			component.medallaPlataVacia.SetActive(false);
-			component.medallaHonor.SetActive(false);
-			component.medallaHonorVacia.SetActive(false);
-			component.diamanteExtra.SetActive(false);
-			component.minimoParaMedallaHonor.text = string.Empty;
-			component.medallaEnUnIntento.SetActive(false);
-			component.medallaEnUnIntentoVacia.SetActive(false);
-			component.literalMedallaEnUnIntento.text = string.Empty;
+			infoBotonNivel.mejorTiempo.text = string.Empty;
+			infoBotonNivel.iconoReloj.SetActive(false);
+			infoBotonNivel.numIntentos.text = string.Empty;
+			infoBotonNivel.numMuertes.text = string.Empty;
+			infoBotonNivel.medallaBronce.SetActive(false);
+			infoBotonNivel.medallaBronceVacia.SetActive(false);
+			infoBotonNivel.medallaPlata.SetActive(false);
+			infoBotonNivel.medallaPlataVacia.SetActive(false);
+			infoBotonNivel.medallaHonor.SetActive(false);
+			infoBotonNivel.medallaHonorVacia.SetActive(false);
+			infoBotonNivel.diamanteExtra.SetActive(false);
+			infoBotonNivel.minimoParaMedallaHonor.text = string.Empty;
+			infoBotonNivel.medallaEnUnIntento.SetActive(false);
+			infoBotonNivel.medallaEnUnIntentoVacia.SetActive(false);
+			infoBotonNivel.literalMedallaEnUnIntento.text = string.Empty;
 		}
 	}
 
 	private void GenerarNivelBloqueado(int nNivel)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabNivelBloqueado);
-		gameObject.transform.Find("NumNivelVeUsuario").GetComponent<Text>().text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
-		gameObject.transform.Find("NombreEscenaUnity").GetComponent<Text>().text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
-		gameObject.transform.SetParent(this.contentPanel, false);
+		GameObject nivelBloqueado = Instantiate(this.prefabNivelBloqueado);
+		nivelBloqueado.transform.Find("NumNivelVeUsuario").GetComponent<Text>().text = (GestorPartida.escenarioSel + 1).ToString() + "-" + (nNivel + 1).ToString();
+		nivelBloqueado.transform.Find("NombreEscenaUnity").GetComponent<Text>().text = "[ " + GestorPartida.NombreEscenaEnUnityDel(nNivel, GestorPartida.escenarioSel) + " ]";
+		nivelBloqueado.transform.SetParent(this.contentPanel, false);
 	}
 
 	private void IrNivelSel()
 	{
-		GameObject gameObject = GameObject.Find("/Sonidos/GUI_In");
-		if (gameObject != null)
+		GameObject sonidoGUIIn = GameObject.Find("/Sonidos/GUI_In");
+		if (sonidoGUIIn != null)
 		{
-			gameObject.GetComponent<AudioSource>().Play();
+			sonidoGUIIn.GetComponent<AudioSource>().Play();
 		}
 		base.StartCoroutine(this.ProgramarIrEscena("5-juego"));
 	}
@@ -441,10 +429,10 @@ public class GenerarBotonesNiveles : MonoBehaviour
 		Debug.Log("Alex - IrHome");
 		NoodleBackHandler.backHandlerInstance.PopStack();
 		NoodleBackHandler.backHandlerInstance.backEnabled = false;
-		GameObject gameObject = GameObject.Find("/Sonidos/GUI_Out");
-		if (gameObject != null)
+		GameObject sonidoGUIOut = GameObject.Find("/Sonidos/GUI_Out");
+		if (sonidoGUIOut != null)
 		{
-			gameObject.GetComponent<AudioSource>().Play();
+			sonidoGUIOut.GetComponent<AudioSource>().Play();
 		}
 		base.StartCoroutine(this.ProgramarIrEscena("3-seleccion escenario"));
 	}
@@ -467,11 +455,6 @@ public class GenerarBotonesNiveles : MonoBehaviour
 		}
 		NoodleBackHandler.backHandlerInstance.backEnabled = true;
 		SceneManager.LoadScene(nombreEscena);
-		yield break;
-	}
-
-	public GenerarBotonesNiveles()
-	{
 	}
 
 	public Button botonPauseEnMenuNiveles;

@@ -385,15 +385,11 @@ public class GestorGameCenter : MonoBehaviour {
 
 				} else {
 					// si no se ha acabado el nivel (que puntuacionNivel.mejorTiempo == 0), no se tiene en cuenta el tiempo
-					if (escenarioNivelOk == escenarioNivelOk) {
-						estanTodosLosTiemposDelEscenario = false;
-					}
+					estanTodosLosTiemposDelEscenario = false;
 				}
 			} else {
 				// si el nivel no se ha desbloqueado, no se tiene en cuenta el tiempo
-				if (escenarioNivelOk == escenarioNivelOk) {
-					estanTodosLosTiemposDelEscenario = false;
-				}
+				estanTodosLosTiemposDelEscenario = false;
 			}
 		}
 

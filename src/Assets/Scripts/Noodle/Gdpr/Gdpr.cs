@@ -26,7 +26,7 @@ namespace Noodle.Gdpr
                 if (!PlayerPrefs.HasKey(isApplicableKey))
                     throw new InvalidOperationException("[GDPR] Cannot check consent until after initalization is complete");
 
-                return PlayerPrefs.GetInt(isApplicableKey, 0) == 0 ? false : true;
+                return PlayerPrefs.GetInt(isApplicableKey, 0) != 0;
             }
             set
             {
@@ -40,7 +40,7 @@ namespace Noodle.Gdpr
             get
             {
                 return PlayerPrefs.HasKey(consentKey)
-                    ? PlayerPrefs.GetInt(consentKey, 0) == 0 ? false : true
+                    ? PlayerPrefs.GetInt(consentKey, 0) != 0
                     : !IsGdprApplicable;
             }
             set
