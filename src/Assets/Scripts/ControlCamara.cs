@@ -189,11 +189,7 @@ public class ControlCamara : MonoBehaviour {
 
 		if (suavizado) {
 			Vector3 pos = Vector3.Lerp(transform.position, posicionObjetivo, Time.fixedDeltaTime*suavizadoPosicion);
-            if (forzarRotacionSeguirPersonaje) {
-                transform.position = pos;
-            } else {
-                transform.position = pos;
-            }
+            transform.position = pos;
 
             if (forzarRotacionSeguirPersonaje) {
                 Quaternion tmpQ = transform.rotation;
@@ -342,7 +338,6 @@ public class ControlCamara : MonoBehaviour {
 		if (tipoCamara == "florSeleccionada" && Time.time >= timeUltimoModoFlor+segundosEsperaDesconexionAutomaticaModoFlor) {
 			CambiarTipoCamara ("nena", null);
 		}
-		yield break;
 	}
 
 	IEnumerator ProgramarDesconexionAutomaticaModoSemilla () {
@@ -351,7 +346,6 @@ public class ControlCamara : MonoBehaviour {
 		if (tipoCamara == "semilla" && Time.time >= timeUltimoModoSemilla+segundosEsperaDesconexionAutomaticaModoSemilla) {
 			CambiarTipoCamara ("nena", null);
 		}
-		yield break;
 	}
 
     public void VibracionCamara (float intensidadVibracionInicial=1f) {
@@ -375,6 +369,5 @@ public class ControlCamara : MonoBehaviour {
             }
             vibracionActiva = false;
         }
-        yield break;
     }
 }

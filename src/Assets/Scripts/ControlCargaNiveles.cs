@@ -170,10 +170,10 @@ public class ControlCargaNiveles : MonoBehaviour
                 // Inicializar el diamante/llama del prefab
                 switch (GestorPartida.tipoJuegoSel)
                 {
-                    case 0:
+                    case GestorPartida.LVL_TIPO_HISTORIA:
                         controlDiamanteExtra.InicializarDiamanteExtra();
                         break;
-                    case 1:
+                    case GestorPartida.LVL_TIPO_PINYATA:
                         ControlLlamaDiamante controlLlamaDiamante = gameObject.GetComponent<ControlLlamaDiamante>();
                         controlLlamaDiamante.InicializarLlamaDiamante();
                         break;
@@ -288,7 +288,7 @@ public class ControlCargaNiveles : MonoBehaviour
             }
 
             // comprobar si merece la pena un 'tiempoExtra' en el nivel dificil que acaba de entrar
-            if (GestorPartida.tipoJuegoSel == 0 && CondicionesTiempoExtraNivelDificil ())
+            if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA && CondicionesTiempoExtraNivelDificil ())
             {
                 yield return new WaitForSeconds (0.5f);
                 controlPanelesUI.MostrarPanelPregunta ("TiempoExtraNivelDificil", 1.5f);
@@ -485,22 +485,22 @@ public class ControlCargaNiveles : MonoBehaviour
 
     public bool CargarSiguienteNivel()
     {
-        bool niveSiguienteCargado = false;
+        bool nivelSiguienteCargado = false;
         if (permisoNuevaCargaNivel)
         {
             Debug.Log("CargarSiguienteNivel ()");
-            int escenarioY, nivelY;
-            niveSiguienteCargado = gestorPartida.SiguienteEscenarioNivel(out escenarioY, out nivelY);
-            if (niveSiguienteCargado)
+            int sigEscenario, sigNivel;
+            nivelSiguienteCargado = gestorPartida.SiguienteEscenarioNivel(out sigEscenario, out sigNivel);
+            if (nivelSiguienteCargado)
             {
-                if (escenarioY == GestorPartida.escenarioSel)
+                if (sigEscenario == GestorPartida.escenarioSel)
                 {
-                    GestorPartida.nivelSel = nivelY;
+                    GestorPartida.nivelSel = sigNivel;
                 }
                 else
                 {
-                    GestorPartida.escenarioSel = escenarioY;
-                    GestorPartida.nivelSel = nivelY;
+                    GestorPartida.escenarioSel = sigEscenario;
+                    GestorPartida.nivelSel = sigNivel;
                 }
 
                 CargarNivelActual();
@@ -521,7 +521,7 @@ public class ControlCargaNiveles : MonoBehaviour
             Debug.LogError("*** ERROR *** Se intenta 'CargarSiguienteNivel()' cuando no se terminado de cargar un nivel pedido anteriormente.");
         }
 
-        return niveSiguienteCargado;
+        return nivelSiguienteCargado;
     }
 
     IEnumerator ProgramarIrEscena(string nombreEscena)
@@ -530,10 +530,9 @@ public class ControlCargaNiveles : MonoBehaviour
         controlPanelesUI.FadeInPanelFondo(1f, duracionFade);
         yield return new WaitForSeconds(duracionFade);
         SceneManager.LoadScene(nombreEscena);
-        yield break;
     }
 
-    public void sumaEnegiaExtraAlNivel (int nivelEnergiaExtra)
+    public void sumaEnergiaExtraAlNivel (int nivelEnergiaExtra)
     {
         nivelEnergiaExtraPorElementosDelNivel += nivelEnergiaExtra;
         controlMenuEnergia.ActualizarValoresMenuEnergiaDelNivel(nivelEnergiaInicial + nivelEnergiaExtraPorElementosDelNivel, segundosObtenerMedallaHonor, segundosObtenerMedallaPlata, segundosObtenerMedallaBronce);

@@ -41,7 +41,7 @@ public class ControlDiamanteExtra : MonoBehaviour
 
                 t.GetComponent<RecogerDiamanteExtra>().Inicializar(posicionesCogerDiamanteExtra);
 
-                controlCargaNiveles.sumaEnegiaExtraAlNivel(nivelEnergiaExtraParaRecogerDiamante);
+                controlCargaNiveles.sumaEnergiaExtraAlNivel(nivelEnergiaExtraParaRecogerDiamante);
             }
         }
     }

@@ -128,7 +128,7 @@ public class ControlMenuEnergia : MonoBehaviour
 
     public void ActualizarValoresMenuEnergiaDelNivel(int nivelEnergiaInicial, float segundosObtenerMedallaHonor, float segundosObtenerMedallaPlata, float segundosObtenerMedallaBronce)
     {
-        if (GestorPartida.tipoJuegoSel == 1) // Los Piñatapuzzle no tienen tiempo límite
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) // Los Piñatapuzzle no tienen tiempo límite
         {
             nivelEnergiaInicial = 9990;
         }
@@ -142,7 +142,7 @@ public class ControlMenuEnergia : MonoBehaviour
             Debug.LogError("*** ATENCION *** se esta utilizando incrementoTiempoParaPruebas=" + incrementoTiempoParaPruebas + " (esto solo es correcto si se estan realizando pruebas especificas en el editor)");
             nivelEnergia += incrementoTiempoParaPruebas;
         }
-        segundosDuraMecha = (float)nivelEnergia * segundosDuraUnNivelEnergia * 2;
+        segundosDuraMecha = nivelEnergia * segundosDuraUnNivelEnergia * 2;
 
         segundosTranscurridos = 0;
 
@@ -183,7 +183,7 @@ public class ControlMenuEnergia : MonoBehaviour
             panelIndicadorTiempo.SetActive(true);
             efectoVisualCuentaAtras.SetActive(false);
 
-            if (GestorPartida.tipoJuegoSel == 1) // Los Piñatapuzzle no tienen tiempo límite
+            if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) // Los Piñatapuzzle no tienen tiempo límite
             {
                 indicadorTiempo.gameObject.SetActive(false);
                 marcadorMedallaHonor.gameObject.SetActive(false);
@@ -195,7 +195,7 @@ public class ControlMenuEnergia : MonoBehaviour
         {
             panelIndicadorTiempo.SetActive(false);
 
-            if (GestorPartida.tipoJuegoSel == 1) // Los Piñatapuzzle no tienen tiempo límite
+            if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) // Los Piñatapuzzle no tienen tiempo límite
             {
                 efectoVisualCuentaAtras.SetActive(false);
             }
@@ -212,11 +212,11 @@ public class ControlMenuEnergia : MonoBehaviour
         indicadorTiempo.maxValue = segundosDuraMecha;
         indicadorTiempo.value = indicadorTiempo.maxValue;
 
-        if (GestorPartida.tipoJuegoSel != 1) // Los Piñatapuzzle no tienen tiempo límite
+        if (GestorPartida.tipoJuegoSel != GestorPartida.LVL_TIPO_PINYATA) // Los Piñatapuzzle no tienen tiempo límite
         {
             marcadorMedallaHonor.localPosition = new Vector3(minimoSegundosObtenerMedallaHonor * anchoMarcadoresMedallas / segundosDuraMecha, marcadorMedallaHonor.localPosition.y, marcadorMedallaHonor.localPosition.z);
-            marcadorMedallaPlata.localPosition = new Vector3(minimoSegundosObtenerMedallaPlata * anchoMarcadoresMedallas / segundosDuraMecha, marcadorMedallaPlata.localPosition.y, marcadorMedallaPlata.localPosition.z); ;
-            marcadorMedallaBronce.localPosition = new Vector3(minimoSegundosObtenerMedallaBronce * anchoMarcadoresMedallas / segundosDuraMecha, marcadorMedallaBronce.localPosition.y, marcadorMedallaBronce.localPosition.z); ;
+            marcadorMedallaPlata.localPosition = new Vector3(minimoSegundosObtenerMedallaPlata * anchoMarcadoresMedallas / segundosDuraMecha, marcadorMedallaPlata.localPosition.y, marcadorMedallaPlata.localPosition.z);
+            marcadorMedallaBronce.localPosition = new Vector3(minimoSegundosObtenerMedallaBronce * anchoMarcadoresMedallas / segundosDuraMecha, marcadorMedallaBronce.localPosition.y, marcadorMedallaBronce.localPosition.z);
             estrellaMedallaHonor.SetActive(true);
             estrellaMedallaPlata.SetActive(true);
             estrellaMedallaBronce.SetActive(true);
@@ -312,7 +312,7 @@ public class ControlMenuEnergia : MonoBehaviour
 
     private void ActualizarTextoNivelEnergia(bool forzarTextoTotalEnergia = false)
     {
-        if (GestorPartida.tipoJuegoSel == 1) // Los Piñatapuzzle no tienen tiempo límite
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) // Los Piñatapuzzle no tienen tiempo límite
         {
             forzarTextoTotalEnergia = false;
         }
@@ -344,7 +344,7 @@ public class ControlMenuEnergia : MonoBehaviour
 
     public void FinNivelOk()
     {
-        if (GestorPartida.tipoJuegoSel == 0) // Comprobado que es Nivel Puzzle no piñata
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_HISTORIA) // Comprobado que es Nivel Puzzle no piñata
         {
             PararMenuEnergia();
 
@@ -354,13 +354,13 @@ public class ControlMenuEnergia : MonoBehaviour
             (ObtenerSegundosTranscurridos(), minimoSegundosObtenerMedallaHonor, minimoSegundosObtenerMedallaPlata, minimoSegundosObtenerMedallaBronce, personaje.GetComponent<ControlPersonaje>().ConseguidoEnElPrimerIntento(),
                 GameObject.Find("/ControlCargaNiveles").GetComponent<ControlDiamanteExtra>().ConsultarDiamanteExtraRecogido());
 
-            GameObject.Find("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle>().IniciarMenuFinPuzzle(puntuacionNivel, puntuacionNivelPartidasAnteriores); ;
+            GameObject.Find("/Menu/MenuFinPuzzle").GetComponent<ControlMenuFinPuzzle>().IniciarMenuFinPuzzle(puntuacionNivel, puntuacionNivelPartidasAnteriores);
             if (modificadoAspectoMechaConTiempoExtraNivelDificil)
             {
                 RestaurarAspectoMechaAntesAspectoMechaConTiempoExtraNivelDificil();
             }
         }
-        if (GestorPartida.tipoJuegoSel == 1) // Comprobado que es Piñata no Nivel Puzzle 
+        if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) // Comprobado que es Piñata no Nivel Puzzle 
         {
             PararMenuEnergia();
 
@@ -412,22 +412,22 @@ public class ControlMenuEnergia : MonoBehaviour
         ParticleSystem particleSystem = humo.GetComponent<ParticleSystem>();
 
         // Guardar para luego restaurar
-        ParticleSystem.MainModule mainAntesAspectoMechaConTiempoExtraNivelDificil = particleSystem.main;
-        ParticleSystem.MinMaxCurve startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.startSize;
-        ParticleSystem.MinMaxGradient startColorMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.startColor;
-        ParticleSystem.MinMaxCurve gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.gravityModifier;
+        ParticleSystem.MainModule main = particleSystem.main;
+        ParticleSystem.MinMaxCurve startSize = main.startSize;
+        ParticleSystem.MinMaxGradient startColor = main.startColor;
+        ParticleSystem.MinMaxCurve gravityModifier = main.gravityModifier;
         //
-        this.startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.startSize;
-        this.startColorMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.startColor;
-        this.gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.gravityModifier;
-        this.simulationSpeedMainAntesAspectoMechaConTiempoExtraNivelDificil = mainAntesAspectoMechaConTiempoExtraNivelDificil.simulationSpeed;
+        this.startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil = main.startSize;
+        this.startColorMainAntesAspectoMechaConTiempoExtraNivelDificil = main.startColor;
+        this.gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil = main.gravityModifier;
+        this.simulationSpeedMainAntesAspectoMechaConTiempoExtraNivelDificil = main.simulationSpeed;
         modificadoAspectoMechaConTiempoExtraNivelDificil = true;
 
         // Aplicar los cambios en el sistema de partículas
-        startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil.mode = ParticleSystemCurveMode.TwoConstants;
-        startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil.constantMin = 0.05f;
-        startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil.constantMax = 0.2f;
-        mainAntesAspectoMechaConTiempoExtraNivelDificil.startSize = startSizeMainAntesAspectoMechaConTiempoExtraNivelDificil;
+        startSize.mode = ParticleSystemCurveMode.TwoConstants;
+        startSize.constantMin = 0.05f;
+        startSize.constantMax = 0.2f;
+        main.startSize = startSize;
 
 
         Gradient degradado = new Gradient();
@@ -452,17 +452,17 @@ public class ControlMenuEnergia : MonoBehaviour
 
         degradado.SetKeys(colorKeys, alphaKeys);
         //
-        startColorMainAntesAspectoMechaConTiempoExtraNivelDificil.mode = ParticleSystemGradientMode.RandomColor;
-        startColorMainAntesAspectoMechaConTiempoExtraNivelDificil.gradient = degradado;
-        mainAntesAspectoMechaConTiempoExtraNivelDificil.startColor = startColorMainAntesAspectoMechaConTiempoExtraNivelDificil;
+        startColor.mode = ParticleSystemGradientMode.RandomColor;
+        startColor.gradient = degradado;
+        main.startColor = startColor;
 
         //
-        gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil.mode = ParticleSystemCurveMode.TwoConstants;
-        gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil.constantMin = 0.25f;
-        gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil.constantMax = 0.45f;
-        mainAntesAspectoMechaConTiempoExtraNivelDificil.gravityModifier = gravityModifierMainAntesAspectoMechaConTiempoExtraNivelDificil;
+        gravityModifier.mode = ParticleSystemCurveMode.TwoConstants;
+        gravityModifier.constantMin = 0.25f;
+        gravityModifier.constantMax = 0.45f;
+        main.gravityModifier = gravityModifier;
         //
-        mainAntesAspectoMechaConTiempoExtraNivelDificil.simulationSpeed = 0.5f;
+        main.simulationSpeed = 0.5f;
     }
     private void RestaurarAspectoMechaAntesAspectoMechaConTiempoExtraNivelDificil()
     {

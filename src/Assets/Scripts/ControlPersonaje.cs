@@ -40,7 +40,7 @@ public class ControlPersonaje : MonoBehaviour {
 		movimientoVerticalPorVueloTipo1,
 		velocidadVerticalInicialVueloTipo1,
 		segundosSuavizadoDescensoVueloTipo1,
-		fuerzaVerticalVueloVueloTipo1,
+		fuerzaVerticalVueloTipo1,
 		maxVelocidadVerticalPorVueloTipo1;
 	private Transform anclajeEnPersonajeVueloTipo1;
 
@@ -122,7 +122,6 @@ public class ControlPersonaje : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(0.1f);
 		}
-		yield break;
 	}
 
 	void Awake() {
@@ -330,7 +329,7 @@ public class ControlPersonaje : MonoBehaviour {
 		this.anclajeEnPersonajeVueloTipo1 = anclajeEnPersonaje;
 		this.velocidadVerticalInicialVueloTipo1 = velocidadVerticalInicial;
 		this.segundosSuavizadoDescensoVueloTipo1 = segundosSuavizadoDescenso;
-		this.fuerzaVerticalVueloVueloTipo1 = fuerzaVerticalVuelo;
+		this.fuerzaVerticalVueloTipo1 = fuerzaVerticalVuelo;
 		this.maxVelocidadVerticalPorVueloTipo1 = maxVelocidadVertical;
 	}
 
@@ -385,7 +384,7 @@ public class ControlPersonaje : MonoBehaviour {
 				}
 
 				if (this.movimientoVerticalPorVueloTipo1 > 0f) {
-					this.GetComponent<Rigidbody>().AddForce(Vector3.up * this.movimientoVerticalPorVueloTipo1 * Time.fixedDeltaTime * this.fuerzaVerticalVueloVueloTipo1, ForceMode.Acceleration);
+					this.GetComponent<Rigidbody>().AddForce(Vector3.up * this.movimientoVerticalPorVueloTipo1 * Time.fixedDeltaTime * this.fuerzaVerticalVueloTipo1, ForceMode.Acceleration);
 					if (this.GetComponent<Rigidbody>().velocity.y > this.maxVelocidadVerticalPorVueloTipo1) {
 						this.GetComponent<Rigidbody>().velocity = new Vector3(this.GetComponent<Rigidbody>().velocity.x,
 							this.maxVelocidadVerticalPorVueloTipo1,
@@ -708,7 +707,6 @@ public class ControlPersonaje : MonoBehaviour {
 		this.DestruirPersonajeParaPoderCrearUnoNuevo();
 		this.DejarRastroEnElEscenario();
 		if (this.controladorVueloTipo1 != null) this.controladorVueloTipo1.SetActive(false);
-		yield break;
 	}
 
 	private void HapticFeedbackExplosion() {
@@ -722,7 +720,6 @@ public class ControlPersonaje : MonoBehaviour {
 		yield return new WaitForSeconds(tiempoDestruir);
 		this.EfectoFinalMechaAlMorir();
 		this.DestruirPersonajeParaPoderCrearUnoNuevo();
-		yield break;
 	}
 
 	private void DestruirPersonajeParaPoderCrearUnoNuevo() {
@@ -751,7 +748,7 @@ public class ControlPersonaje : MonoBehaviour {
 
 	private void DejarRastroEnElEscenario() {
 		this.sombraPetardo.SetActive(false);
-		this.manchaPetardoExplotado.transform.localRotation = Quaternion.Euler(90f, (float)Random.Range(0, 360), 0f);
+		this.manchaPetardoExplotado.transform.localRotation = Quaternion.Euler(90f, Random.Range(0, 360), 0f);
 		this.manchaPetardoExplotado.SetActive(true);
 	}
 
@@ -948,7 +945,6 @@ public class ControlPersonaje : MonoBehaviour {
 		}
 
 		this.catapultado = false;
-		yield break;
 	}
 
 	IEnumerator ProgramarDesconexionLimitacionHorizontalVelocidad(float tiempoDesconexion) {
@@ -957,7 +953,6 @@ public class ControlPersonaje : MonoBehaviour {
 			yield return new WaitForSeconds(tiempoDesconexion);
 			this.limitacionVelocidadHorizontalActiva = true;
 		}
-		yield break;
 	}
 
 	IEnumerator ProgramarReiniciarPartida(float tiempoReinicio) {
@@ -969,7 +964,6 @@ public class ControlPersonaje : MonoBehaviour {
 			yield return new WaitForSeconds(tiempoReinicio);
 			this.ReiniciarPartida();
 		}
-		yield break;
 	}
 
 	void ReiniciarPartida() {

@@ -39,14 +39,9 @@ public class GestorPartida : MonoBehaviour {
 
     public static int tipoJuegoSel = 0;
 
-    // Valores de tipoJuegoSel (los demas nombres del tipo de juego apuntan a estos)
+    // Valores de tipoJuegoSel
     public const int LVL_TIPO_HISTORIA = 0;
     public const int LVL_TIPO_PINYATA = 1;
-
-    public static class TipoJuego {
-        public const int PersonalizadoHistoria = LVL_TIPO_HISTORIA;
-        public const int Pinyata = LVL_TIPO_PINYATA;
-    }
 
     // ---- DATOS DE NIVELES ---- 
     private static int numEscenarios = 5;
@@ -498,7 +493,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 
     public static int NumNivelesEscenario(int indiceEscenario) {
         int numNivelesDevuelto = numNivelesEscenarios[indiceEscenario];
-        if(tipoJuegoSel==1) { // modo Pinyata
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) { // modo Pinyata
             if(indiceEscenario==(numEscenarios-2)) { // penultimo escenario (tiene un nivel menos que el resto en modo Pinyata
                 numNivelesDevuelto= numNivelesDevuelto - 1;
             } 
@@ -847,7 +842,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 		Invoke ("DelayShowInterstitial", 0.5f);
 		
         Debug.Log("==============================  Failed   ===============================");
-        if(tipoJuegoSel==0) { // modo historia
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) { // modo historia
    		    if (nivelSel >= puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Count) {
                 if (nivelSel > puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Count) {
                     Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + " es mayor del esperado (teoricamente deberia estar bloqueado)");
@@ -887,7 +882,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 			GestorNotificaciones.AddLostLife();
         }
         
-        if(tipoJuegoSel==1) { // modo pinyata
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) { // modo pinyata
    		    if (nivelSel >= puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Count) {
                 if (nivelSel > puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Count) {
                     Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + " es mayor del esperado (teoricamente deberia estar bloqueado) [modo pinyata]");
@@ -957,7 +952,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 	}
 
 	public void BorrarDatosNivelSel() {
-        if(tipoJuegoSel==0) { // modo historia
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) { // modo historia
 		  PuntuacionNivel puntuacionNivel;
 		  puntuacionNivel.numIntentos = 0;
 		  puntuacionNivel.numMuertes = 0;
@@ -985,7 +980,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
   			puntuacionesEscenarios[escenarioSel].puntuacionesNiveles[nivelSel] = puntuacionNivel;
 		  }	
         }
-        if(tipoJuegoSel==1) { // modo pinyata
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) { // modo pinyata
 		  PuntuacionNivelPinyata puntuacionNivelPinyata;
 		  puntuacionNivelPinyata.numIntentos = 0;
 		  puntuacionNivelPinyata.numMuertes = 0;
@@ -1016,7 +1011,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 	}
 
 	public void DesbloquearTodosLosNiveles() {
-        if(tipoJuegoSel==0) {
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) {
             Debug.LogWarning("..$$.. DESBLOQUEAR NIVELES TEMPORAL (modo historia)");
 		    escenarioSel = 0;
 		    while (escenarioSel < numEscenarios) {
@@ -1028,7 +1023,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 			    escenarioSel = escenarioSel + 1;
 		    }
 		}
-        if(tipoJuegoSel==1) {
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) {
            Debug.LogWarning("..$$.. DESBLOQUEAR NIVELES TEMPORAL (modo pinyata)");
 		    escenarioSel = 0;
 		    while (escenarioSel < numEscenarios) {
@@ -1046,14 +1041,14 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
         Debug.LogWarning("..$$.. DesbloquearNivelesAnterioresAlNivelSel()");
 		int nivelSelTemp = nivelSel;
         
-        if(tipoJuegoSel==0) {
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) {
 		    nivelSel = puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Count;
 		    while (nivelSel < nivelSelTemp) {
 			    CrearRegistroVacioDesbloquearNivelSel();
 			    nivelSel = nivelSel + 1;
 		    }
         }
-        if(tipoJuegoSel==1) {
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) {
 		    nivelSel = puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Count;
 		    while (nivelSel < nivelSelTemp) {
 			    CrearRegistroVacioDesbloquearNivelSel();
@@ -1064,7 +1059,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 	}
 	
 	private void CrearRegistroVacioDesbloquearNivelSel() {
-        if(tipoJuegoSel==0) {
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) {
 		  if (nivelSel >= puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Count) {
 			if (nivelSel > puntuacionesEscenarios[escenarioSel].puntuacionesNiveles.Count) {
 				Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + "es mayor del esperado (teoricamente deberia estar bloqueado)");
@@ -1091,19 +1086,19 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
 			Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + "ya existe (se intenta crear un nivel vacio)");
 		  }	
         }
-        if(tipoJuegoSel==1) {
+        if(tipoJuegoSel==LVL_TIPO_PINYATA) {
 		  if (nivelSel >= puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Count) {
 			if (nivelSel > puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Count) {
 				Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + "es mayor del esperado (teoricamente deberia estar bloqueado)");
 				DesbloquearNivelesAnterioresAlNivelSel();
 			}
-			PuntuacionNivelPinyata PuntuacionNivelPinyata;
-			PuntuacionNivelPinyata.numIntentos = 0;
-			PuntuacionNivelPinyata.numMuertes = 0;
-			PuntuacionNivelPinyata.mejorTiempo = -1f;
-			PuntuacionNivelPinyata.numIntentoMejorTiempo = -1;
+			PuntuacionNivelPinyata puntuacionNivelPinyata;
+			puntuacionNivelPinyata.numIntentos = 0;
+			puntuacionNivelPinyata.numMuertes = 0;
+			puntuacionNivelPinyata.mejorTiempo = -1f;
+			puntuacionNivelPinyata.numIntentoMejorTiempo = -1;
         
-			puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Add (PuntuacionNivelPinyata);
+			puntuacionesEscenariosPinyata[escenarioSel].puntuacionesNivelesPinyata.Add (puntuacionNivelPinyata);
 
 		  } else {
 			Debug.LogError("*** ERROR *** El nivelSel " + nivelSel + "ya existe (se intenta crear un nivel vacio)");
@@ -1746,12 +1741,12 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
         bool nivelCompletado = false;
         if(numEscenarioVerificar<numEscenarios) {
            
-            if(tipoJuegoSel==0) { // modo historia
+            if(tipoJuegoSel==LVL_TIPO_HISTORIA) { // modo historia
                 if (numNivelVerificar < puntuacionesEscenarios[numEscenarioVerificar].puntuacionesNiveles.Count) {
                     nivelCompletado = (puntuacionesEscenarios[numEscenarioVerificar].puntuacionesNiveles[numNivelVerificar].numIntentoMejorTiempo > 0); // si ha ganado el nivel alguna vez
                 }
             }
-            if(tipoJuegoSel==1) { // modo pinyata
+            if(tipoJuegoSel==LVL_TIPO_PINYATA) { // modo pinyata
                 if (numNivelVerificar < puntuacionesEscenariosPinyata[numEscenarioVerificar].puntuacionesNivelesPinyata.Count) {
                     nivelCompletado = (puntuacionesEscenariosPinyata[numEscenarioVerificar].puntuacionesNivelesPinyata[numNivelVerificar].numIntentoMejorTiempo > 0); // si ha ganado el nivel alguna vez
                 }
@@ -1773,13 +1768,13 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
     }
 
     public bool DiamanteExtraRecogidoNivelEscenario(int numNivelVerificar, int numEscenarioVerificar) {
-        bool medallaDiamanteEXtraEscenario = false;
+        bool medallaDiamanteExtraEscenario = false;
         if(numEscenarioVerificar<numEscenarios) {
             if (numNivelVerificar < puntuacionesEscenarios[numEscenarioVerificar].puntuacionesNiveles.Count) {
-                medallaDiamanteEXtraEscenario = (puntuacionesEscenarios[numEscenarioVerificar].puntuacionesNiveles[numNivelVerificar].numIntentoDiamanteExtraRecogido>0);
+                medallaDiamanteExtraEscenario = (puntuacionesEscenarios[numEscenarioVerificar].puntuacionesNiveles[numNivelVerificar].numIntentoDiamanteExtraRecogido>0);
             }
         }
-        return medallaDiamanteEXtraEscenario;
+        return medallaDiamanteExtraEscenario;
     }
     
     public bool EscenarioBloqueado(int numEscenario) {
@@ -1787,7 +1782,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
         if(numEscenario==0) { // escenario inicial (que siempre esta desbloqueado)
             escenarioBloqueado=false;            
         } else {
-            if(tipoJuegoSel==0) { // modo historia
+            if(tipoJuegoSel==LVL_TIPO_HISTORIA) { // modo historia
                 if(puntuacionesEscenarios[numEscenario].puntuacionesNiveles.Count>0) {
                     escenarioBloqueado=false;
                 } else {
@@ -1798,7 +1793,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
                       }
                 }
             }
-            if(tipoJuegoSel==1) { // modo pinyata
+            if(tipoJuegoSel==LVL_TIPO_PINYATA) { // modo pinyata
                 if(puntuacionesEscenariosPinyata[numEscenario].puntuacionesNivelesPinyata.Count>0) {
                     escenarioBloqueado=false;
                 } else {
@@ -1818,7 +1813,7 @@ Debug.Log("puntuacionesEscenariosPinyata.Count:" + puntuacionesEscenariosPinyata
     
     public bool DiamantesExtraBloqueadosEnEscenarioSel() {
         bool estanBloqueados = true;
-        if(tipoJuegoSel==0) { // modo historia
+        if(tipoJuegoSel==LVL_TIPO_HISTORIA) { // modo historia
             estanBloqueados=EscenarioBloqueado(escenarioSel+1);
             
             if(modoOcultarDiamantes) {

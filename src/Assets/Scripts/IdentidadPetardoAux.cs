@@ -32,7 +32,7 @@ public class IdentidadPetardoAux : MonoBehaviour {
 		if(SceneManager.GetActiveScene().name.StartsWith("5-juego")
 			&& (GestorPartida.escenarioSel == 0 && GestorPartida.nivelSel == 0)
 		) {
-			if ((GestorPartida.tipoJuegoSel != 0
+			if ((GestorPartida.tipoJuegoSel != GestorPartida.LVL_TIPO_HISTORIA
 					|| !gestorPartida.DiamantesExtraBloqueadosEnEscenarioSel() && !gestorPartida.DiamanteExtraRecogidoNivelSel()
 				)
 			) {
@@ -60,7 +60,7 @@ public class IdentidadPetardoAux : MonoBehaviour {
 			efectoExplosionOriginal = GameObject.Find("/Efectos").transform.Find("explosion").gameObject;
 
 			// Clonar los efectos de explosión, y colocar el clon como hermano de this
-			efectoExplosion = (GameObject)GameObject.Instantiate(efectoExplosionOriginal);
+			efectoExplosion = GameObject.Instantiate(efectoExplosionOriginal);
 			efectoExplosion.transform.parent = transform.parent;
 
 			// Activar el clon explosion, que fue desactivado en el Asset preparado para clonar
@@ -222,7 +222,7 @@ public class IdentidadPetardoAux : MonoBehaviour {
 	IEnumerator ProgramarEncenderMecha(float tiempoHastaEncender) {
 		// Esperar hasta el permiso de tiempo de encender las mechas del nivel 0 del prólogo (solo OPCIONAL)
 		if(nivel0x0ControlTutorial != null) {
-			while(!nivel0x0ControlTutorial.PermisoEncederMechas()) {
+			while(!nivel0x0ControlTutorial.PermisoEncenderMechas()) {
 				yield return new WaitForSeconds(0.1f);
 			}
 
@@ -250,8 +250,6 @@ public class IdentidadPetardoAux : MonoBehaviour {
 		}
 
 		StartCoroutine(ProgramarExplosion(Random.Range(minTiempoExplosion, maxTiempoExplosion)));
-
-		yield break;
 	}
 
 	IEnumerator ProgramarExplosion(float tiempoHastaExplosion) {
@@ -270,7 +268,7 @@ public class IdentidadPetardoAux : MonoBehaviour {
 
 		// Situar, rotar y activar el efecto de explosión
 		efectoExplosion.transform.position = transform.position;
-        efectoExplosion.transform.Find("ManchaPetardoExplotado").localRotation = Quaternion.Euler(90f, (float)Random.Range(0, 360), 0f);
+        efectoExplosion.transform.Find("ManchaPetardoExplotado").localRotation = Quaternion.Euler(90f, Random.Range(0, 360), 0f);
         efectoExplosion.SetActive(true);
 
 		// Desactivar el sprite del petardo antes de iniciar el efecto de explosión del petardo
@@ -282,7 +280,5 @@ public class IdentidadPetardoAux : MonoBehaviour {
 
 		// Parpadeo y efecto de explosión sincronizados
 		lightEfectoExplosion.DOIntensity(8f, 0.05f).SetEase(Ease.OutBounce).SetLoops(2, LoopType.Yoyo);
-
-		yield break;
 	}
 }

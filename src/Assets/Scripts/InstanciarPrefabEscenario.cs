@@ -22,7 +22,7 @@ public class InstanciarPrefabEscenario : MonoBehaviour {
     public Transform[] prefabsEscenario;
 
     public Transform Instanciar (TipoPrefabEscenario tipoPrefabEscenario, Vector3 posicion) {
-        Transform pieza = (Transform)Instantiate(prefabsEscenario[(int)tipoPrefabEscenario]);
+        Transform pieza = Instantiate(prefabsEscenario[(int)tipoPrefabEscenario]);
         pieza.name = tipoPrefabEscenario.ToString();
         pieza.parent = GameObject.Find("/Nivel").transform;
         pieza.localPosition = posicion;

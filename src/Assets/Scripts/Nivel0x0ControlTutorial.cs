@@ -6,7 +6,7 @@ public class Nivel0x0ControlTutorial : MonoBehaviour {
 
 	private bool personajeHaPasado = false;
 
-	public bool PermisoEncederMechas() {
+	public bool PermisoEncenderMechas() {
 		return GameObject.Find("/Menu/MenuEnergia").GetComponent<ControlMenuEnergia>().MenuEnergiaEstaActivo();
 	}
 

@@ -22,7 +22,7 @@ public class RecogerFiltro : MonoBehaviour {
                         controlFiltrosColor.EliminarFiltroDelInventario(tipoFiltroRecoger);
                     }
                     break;
-                case GestorPartida.TipoJuego.Pinyata:
+                case GestorPartida.LVL_TIPO_PINYATA:
                     if (GameObject.Find("/GestorPartida").GetComponent<GestorPartida>().ObtenerPuntuacionPinyataNivelSel().mejorTiempo < 0)
                     {
                         controlFiltrosColor.EliminarFiltroDelInventario(tipoFiltroRecoger);
@@ -43,7 +43,7 @@ public class RecogerFiltro : MonoBehaviour {
                 }
                 gameObject.transform.parent.gameObject.SetActive(false);
             } else {
-                GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().sumaEnegiaExtraAlNivel(tiempoExtraDelNivelParaCogerElFiltro);
+                GameObject.Find("/ControlCargaNiveles").GetComponent<ControlCargaNiveles>().sumaEnergiaExtraAlNivel(tiempoExtraDelNivelParaCogerElFiltro);
             }
         } else
         {
