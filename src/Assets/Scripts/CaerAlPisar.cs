@@ -44,6 +44,5 @@ public class CaerAlPisar : MonoBehaviour
 		yield return new WaitForSeconds(segundosRetardoCaer);
 		temblar = false;
 		GetComponent<Rigidbody>().isKinematic = false;
-		yield break;
 	}
 }

@@ -33,13 +33,13 @@ public class ControlDiamanteExtra : MonoBehaviour
 
             if(posicionesCogerDiamanteExtra.Length > 0)
             {
-                Transform t = (Transform)Transform.Instantiate(prefabDiamanteExtra);
-                t.name = "DiamanteExtra";
+                Transform diamanteExtra = Instantiate(prefabDiamanteExtra);
+                diamanteExtra.name = "DiamanteExtra";
 
                 GameObject padreNiveles = GameObject.Find("/Nivel");
-                t.parent = padreNiveles.transform;
+                diamanteExtra.parent = padreNiveles.transform;
 
-                t.GetComponent<RecogerDiamanteExtra>().Inicializar(posicionesCogerDiamanteExtra);
+                diamanteExtra.GetComponent<RecogerDiamanteExtra>().Inicializar(posicionesCogerDiamanteExtra);
 
                 controlCargaNiveles.sumaEnergiaExtraAlNivel(nivelEnergiaExtraParaRecogerDiamante);
             }

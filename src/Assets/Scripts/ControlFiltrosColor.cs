@@ -127,7 +127,7 @@ public class ControlFiltrosColor : MonoBehaviour
 	// 1-Pinyata
 	public void ActualizarBotonesInventario()
 	{
-		if (GestorPartida.tipoJuegoSel != 1)
+		if (GestorPartida.tipoJuegoSel != GestorPartida.LVL_TIPO_PINYATA)
 		{
 			filtroIzquierdaEnInventario = PlayerPrefs.GetInt("filtroIzquierdaEnInventario", 0) == 1;
 			filtroDerechaEnInventario = PlayerPrefs.GetInt("filtroDerechaEnInventario", 0) == 1;
@@ -661,7 +661,7 @@ public class ControlFiltrosColor : MonoBehaviour
 		yield return new WaitForSeconds(espera);
 		
 		// 1-Pinyata
-		if (GestorPartida.tipoJuegoSel != 1)
+		if (GestorPartida.tipoJuegoSel != GestorPartida.LVL_TIPO_PINYATA)
 		{
 			switch(tipoFiltro)
 			{
@@ -735,7 +735,7 @@ public class ControlFiltrosColor : MonoBehaviour
 	public void EliminarFiltroDelInventario(TipoFiltrosColor tipoFiltro)
 	{
 		// 1-Pinyata
-		if (GestorPartida.tipoJuegoSel != 1)
+		if (GestorPartida.tipoJuegoSel != GestorPartida.LVL_TIPO_PINYATA)
 		{
 			switch(tipoFiltro)
 			{

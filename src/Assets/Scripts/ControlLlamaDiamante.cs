@@ -358,7 +358,7 @@ public class ControlLlamaDiamante : MonoBehaviour {
 
     void Awake () {
         gestorPartida = GameObject.Find("/GestorPartida").GetComponent<GestorPartida>();
-        panelSecuenciaColores.SetActive(GestorPartida.tipoJuegoSel == 1);
+        panelSecuenciaColores.SetActive(GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA);
     }
 
     public void InicializarLlamaDiamante () {
@@ -370,7 +370,7 @@ public class ControlLlamaDiamante : MonoBehaviour {
         ObtenerDatosNivel();
         if (hayLlamaDiamante) {
             // Colocar el nodo de inicio del diamante en el escenario.
-            Transform transformInstanciado = (Transform)Instantiate(prefabNodoLlamaDiamante);
+            Transform transformInstanciado = Instantiate(prefabNodoLlamaDiamante);
             transformInstanciado.name = "NodoLlamaDiamante";
             GameObject nivel = GameObject.Find("/Nivel");
             transformInstanciado.parent = nivel.transform;

@@ -10,7 +10,7 @@ public class RecogerControladorVueloTipo1 : MonoBehaviour {
 
     float velocidadVerticalInicialVueloTipo1 = 0.6f;
     float segundosSuavizadoDescensoVueloTipo1 = 0.1f;
-    float fuerzaVerticalVueloVueloTipo1 = 650f;
+    float fuerzaVerticalVueloTipo1 = 650f;
     float maxVelocidadVerticalPorVueloTipo1 = 2f;
 
     void Start()
@@ -40,7 +40,7 @@ public class RecogerControladorVueloTipo1 : MonoBehaviour {
     void RecogerYActivarEnPersonajeElControladorVueloTipo1(GameObject personaje)
     {
         anclajeEnPersonaje = personaje.transform.Find("personaje/Armature/espalda0/espalda1/cabeza").transform;
-        personaje.GetComponent<ControlPersonaje>().AsignarControladorVueloTipo1(this.gameObject, anclajeEnPersonaje, this.velocidadVerticalInicialVueloTipo1, this.segundosSuavizadoDescensoVueloTipo1, this.fuerzaVerticalVueloVueloTipo1, this.maxVelocidadVerticalPorVueloTipo1);
+        personaje.GetComponent<ControlPersonaje>().AsignarControladorVueloTipo1(this.gameObject, anclajeEnPersonaje, this.velocidadVerticalInicialVueloTipo1, this.segundosSuavizadoDescensoVueloTipo1, this.fuerzaVerticalVueloTipo1, this.maxVelocidadVerticalPorVueloTipo1);
 
         activoEnPersonaje = true;
     }

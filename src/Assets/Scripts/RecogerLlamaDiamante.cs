@@ -20,7 +20,7 @@ public class RecogerLlamaDiamante : MonoBehaviour {
         profundidadNodo = profundidad;
         nodo = nodoLlamaDiamante;
 
-        Transform skin = (Transform)Instantiate(controlLlamaDiamante.PrefabSkinNodo(nodo.tipoNodo));
+        Transform skin = Instantiate(controlLlamaDiamante.PrefabSkinNodo(nodo.tipoNodo));
         skin.name = "Skin";
         skin.parent = transform;
         skin.localPosition = Vector3.zero;
@@ -87,7 +87,7 @@ public class RecogerLlamaDiamante : MonoBehaviour {
     }
 
     Transform Colocar (Transform prefab, Vector3 posicion) {
-        Transform colocado = (Transform)Instantiate(prefab);
+        Transform colocado = Instantiate(prefab);
         colocado.parent = GameObject.Find("/Nivel").transform;
         colocado.localPosition = posicion;
         return colocado;

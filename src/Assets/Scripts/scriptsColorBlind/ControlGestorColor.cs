@@ -61,7 +61,7 @@ public class ControlGestorColor : MonoBehaviour {
 		AplicarModoColorEnElementosDeLaEscenaJuego ();
 		AplicarModoColorEnElementosDelNivel ();
 
-		if (GestorPartida.tipoJuegoSel == 1) { //juego de secuencia (colores secundarios)
+		if (GestorPartida.tipoJuegoSel == GestorPartida.LVL_TIPO_PINYATA) { //juego de secuencia (colores secundarios)
 			GameObject.Find ("/ControlCargaNiveles").GetComponent<ControlLlamaDiamante> ().AplicarModoColorEnSecuenciaColor ();
 		}
 
